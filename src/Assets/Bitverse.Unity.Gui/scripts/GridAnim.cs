@@ -1,0 +1,16 @@
+using UnityEngine;
+
+//--------------------------------------------------------------------------------------------------
+public enum GridAnim {
+//--------------------------------------------------------------------------------------------------
+	none,
+	startTop,
+	startCenter,
+	startBottom,
+	startRandomTop,
+	startRandom,
+	startTopRight,
+	startRight,
+	fade,
+	randomFade
+}

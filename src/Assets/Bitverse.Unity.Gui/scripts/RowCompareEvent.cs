@@ -1,0 +1,2 @@
+//--------------------------------------------------------------------------------------------------
+public delegate int RowCompareEvent(string key, GridRow rowA, GridRow rowB) ;

@@ -1,0 +1,2 @@
+//--------------------------------------------------------------------------------------------------
+public delegate void RowIndexChangedEventHandler(object sender, GridRow row);

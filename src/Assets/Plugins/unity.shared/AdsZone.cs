@@ -1,0 +1,5 @@
+public enum AdsZone {
+    none,
+    video,
+    rewardedVideo
+}

@@ -1,0 +1,11 @@
+public enum Group {
+    none,
+    A,
+    B,
+    C,
+    D,
+    E,
+    F,
+    G,
+    H
+}

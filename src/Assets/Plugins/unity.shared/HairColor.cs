@@ -1,0 +1,7 @@
+public enum HairColor {
+    black,
+    light,
+    white,
+    Brown,
+    yellow
+}

@@ -1,0 +1,5 @@
+public enum Shooter {
+    none,
+    human,
+    pc
+}

@@ -1,0 +1,7 @@
+public enum ShotState {
+    none,
+    begin,
+    shooting,
+    Out,
+    goal
+}

@@ -1,0 +1,5 @@
+public enum SkinColor {
+    white,
+    dark,
+    black
+}

@@ -1,0 +1,15 @@
+public enum TacticPos {
+    None,
+    GK,
+    DC,
+    DL,
+    DR,
+    DMC,
+    MC,
+    ML,
+    MR,
+    AMC,
+    FC,
+    FL,
+    FR,
+}

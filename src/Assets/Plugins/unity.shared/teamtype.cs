@@ -1,0 +1,6 @@
+public enum TeamType : int {
+    none,
+    club,
+    national,
+    all
+}
