@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Bitverse.IO;
 using Bitverse.Unity.Gui;
 using UnityEngine.UI;
-using Bitverse.Net;
 using UnityEngine.Advertisements;
 
 public class GameController1 : GameController
@@ -274,7 +272,7 @@ public class GameController1 : GameController
 
     private void CheckAndStartExtraShots()
     {
-        _extraShots = (Game.matchMode == MatchMode.tournament) && (Game.match.phase > Phase.group) && Game.homeTeam.score == Game.awayTeam.score && (Game.match.phase == Phase.final || League.org.kisa_ad != "CL");
+        _extraShots = (Game.matchMode == MatchMode.tournament) && (Game.match.phase > Phase.groups) && Game.homeTeam.score == Game.awayTeam.score && (Game.match.phase == Phase.final || League.org.kisa_ad != "CL");
     }
 
     private void DoGameEnd()
@@ -301,7 +299,7 @@ public class GameController1 : GameController
     {
         Vector3 objective = Vector3.zero;
         
-        if (Game.mode == GameMode.normal)
+        if (Game.mode == GameMode.penalty)
         {
             int maxX = 41;
             int maxY = 27;
@@ -438,7 +436,7 @@ public class GameController1 : GameController
         GkController.current.Run(points, shotSpeed);
         PlayerController.current.Run(points, shotSpeed);
 
-        if (Game.mode == GameMode.normal && shooter == Shooter.human)
+        if (Game.mode == GameMode.penalty && shooter == Shooter.human)
             cam.MoveNextPoint();
     }
 

@@ -106,7 +106,7 @@ public class GameController2 : GameController
             Destroy(_barrageObj);
 
         int val = Geom.Randomize(0, barrageObjs.Length);
-        _barrageObj = Instantiate(barrageObjs[2]) as GameObject;        
+        _barrageObj = Instantiate(barrageObjs[val]) as GameObject;        
     }
 
     private void PrepareBallPosition()

@@ -44,7 +44,7 @@ public class GkController : BasePlayerController
 
 	void Start() 
 	{
-		if((int)player.data.mevki == (int)MainPos.GK)
+		if((int)player.data.mevki == (int)MainPos.G)
 			SetupMotor(7f, 15f, 10f);
 		else
 			SetupMotor(5.5f, 15f, 10f);
@@ -96,7 +96,7 @@ public class GkController : BasePlayerController
 
 		if(_isReady && _action != GkAction.attack)
 		{
-			if((int)Game.mode == (int)GameMode.Solo
+			if((int)Game.mode == (int)GameMode.penalty
 				&& GameController.current.shooter == Shooter.pc)
 			{
 				if(_selArea == null && Area.goalMiddle.In(_shotTarget)
@@ -212,7 +212,7 @@ public class GkController : BasePlayerController
 	
 	void AnimLoop()
 	{
-		if(GameController.current.state >= ShotState.win 
+		if(GameController.current.state >= ShotState.Out 
 		   && IsCurrentAnim("start", "ready"))
 		{
 			PlayAnim("idle", 0);
@@ -257,9 +257,9 @@ public class GkController : BasePlayerController
 		_shotTarget2d = Geom.V2(_shotTarget);
 		_reverseJump = false;
 
-		if((int)Game.mode == (int)GameMode.Solo && GameController.current.shooter == Shooter.human)
+		if((int)Game.mode == (int)GameMode.penalty && GameController.current.shooter == Shooter.human)
 		{
-			if((int)Settings.current.gameLevel == (int)GameLevel.normal)
+			if((int)Settings.current.gameLevel == (int)GameLevel.easy)
 			{
 				_reverseJump = Geom.Randomize(0, 100) < 40;
 			}
@@ -269,7 +269,7 @@ public class GkController : BasePlayerController
 			}
 		}
 
-		if((int)Game.mode == (int)GameMode.Solo)
+		if((int)Game.mode == (int)GameMode.penalty)
 			Invoke("ReadyAnim", 0.6f);
 	}
 
@@ -318,7 +318,7 @@ public class GkController : BasePlayerController
 		{
 			moved = 2.5f;
 
-			if(player.data.mevki != MainPos.GK)
+			if(player.data.mevki != MainPos.G)
 				moved = 1.5f;
 
 			if(height < 0.7f && dist < 1.5f)

@@ -36,7 +36,7 @@ public class Team
         return players[shotCount % 5];
     }
 
-    public List<PlayerController> SelectRandomPlayers(int count, PlayerController exceptPlayer)
+    public List<PlayerController> SelectRandomPlayers(int count, PlayerController exceptPlayer = null)
     {
         List<PlayerController> ret = new List<PlayerController>();
         List<object> list = new List<object>(players.ToArray());

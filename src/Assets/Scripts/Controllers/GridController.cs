@@ -423,22 +423,3 @@ public class GridRow
     }
 }
 
-public enum GridAnim
-{
-    none,
-    fade,
-    randomFade,
-    startRandomTop,
-    startRandom,
-    startBottom,
-    startRight,
-    startTopRight,
-    startCenter
-}
-
-public enum GridAnimSpeed
-{
-    fastest,
-    fast,
-    normal
-}

@@ -64,7 +64,7 @@ public class PlayerController : BasePlayerController
         mAnimator.SetBool("uzuntu 2", false);
         mAnimator.SetBool("baraj 1", false);
         mAnimator.SetBool("baraj 2", false);
-        PlayAnim("idle_" + Geom.Randomize(1, Game.mode == GameMode.mode_5 ? 5 : 3));
+        PlayAnim("idle_" + Geom.Randomize(1, Game.mode == GameMode.penalty ? 5 : 3));
 
         if (current == this)
         {
