@@ -124,7 +124,7 @@ public class CareerTests
         League.Init(null);
         User.SetupTeam(teams[0]);
         Game.gameCount = 0;
-        GameData.Load(DataFile.LoadClass<GameData>("game_" + 1));
+        GameData.Load(DataFile.LoadClass<GameData>("game_1"));
 
         Assert.Equal(before, Describe());
         DataMatch m = League.group.GetMatch(1, User.team.id);

@@ -273,7 +273,7 @@ public class Menu_Turnuva : BaseGUIMenu
             DataTeam team2 = Geom.SelectRandomObject(list2) as DataTeam;
             if (oldPhase == Phase.groups && League.GetGroup(Phase.groups, team1) == League.GetGroup(Phase.groups, team2))
             {
-                while (true)
+                while (list2.Count > 1)
                 {
                     DataTeam newTeam = Geom.SelectRandomObject(list2) as DataTeam;
                     if (team2 != newTeam)
