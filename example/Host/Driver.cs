@@ -20,7 +20,7 @@ public static class Driver
         Scenes.Register();
         if (practice) Game.scene = "game2";
         Engine.LoadScene(practice ? "stadium" : "init");
-        Run(step);
+        Run(1.5f);
     }
 
     public static void Run(float seconds)
@@ -182,23 +182,29 @@ public static class Driver
     static void Print(StringBuilder sb, BitControl c, int depth)
     {
         GridController grid = c.GetComponent<GridController>();
-        sb.Append(' ', depth * 2).Append(c.name).Append(Describe(c)).AppendLine();
-        if (grid != null)
+        // a button's "text" label is told on the button's line; a group of leaves on one line
+        BitControl text = Below(c).FirstOrDefault(x => x.name == "text" && x.Parent == c && Shown(x) && x.transform.childCount == 0);
+        List<BitControl> kids = Below(c).Where(x => x.Parent == c && x != text && Shown(x) && (grid == null || x.name[0] != '_')).ToList();
+        if (grid == null && kids.Count == 0 && Leaf(c) == "") return;   // nothing to tell
+        sb.Append(' ', depth * 2).Append(c.name).Append(kids.Count == 0 ? Leaf(c) : Describe(c)).Append(text == null ? "" : Describe(text));
+        if (grid == null && kids.Count > 1 && kids.All(k => !Below(k).Any(Shown)))
         {
-            if (grid.columnText != null && grid.columnText != "") sb.Append(' ', depth * 2 + 2).AppendLine("\"" + grid.columnText + "\"");
-            for (int i = 0; i < grid.rows.Count; i++)
-                if (Shown(grid.rows[i].control))
-                    sb.Append(' ', depth * 2 + 2).Append("row " + i + Describe(grid.rows[i].control) + ":")
-                      .AppendLine(string.Concat(Below(grid.rows[i].control).Where(Shown).Select(x => " " + x.name + Describe(x))));
-            foreach (BitControl ch in Below(c).Where(x => x.Parent == c && x.name[0] != '_')) if (Shown(ch)) Print(sb, ch, depth + 1);
+            sb.AppendLine(":" + string.Concat(kids.Select(k => " " + k.name + Leaf(k))));
             return;
         }
-        foreach (Transform t in c.transform)
+        sb.AppendLine();
+        if (grid != null)
         {
-            BitControl ch = t.GetComponent<BitControl>();
-            if (ch != null && Shown(ch)) Print(sb, ch, depth + 1);
+            if (!string.IsNullOrEmpty(grid.columnText)) sb.Append(' ', depth * 2 + 2).AppendLine("\"" + grid.columnText + "\"");
+            for (int i = 0; i < grid.rows.Count; i++)
+                if (Shown(grid.rows[i].control))
+                    sb.Append(' ', depth * 2 + 2).Append("row " + i + Describe(grid.rows[i].control) + Tint(grid.rows[i].control) + ":")
+                      .AppendLine(string.Concat(Below(grid.rows[i].control).Where(Shown).Select(x => " " + x.name + Describe(x))));
         }
+        foreach (BitControl ch in kids) Print(sb, ch, depth + 1);
     }
+
+    static string Leaf(BitControl c) { string d = Describe(c); return d == "" ? Tint(c) : d; }
 
     static string Describe(BitControl c)
     {
@@ -208,6 +214,13 @@ public static class Driver
         if (c is BitGroup && (c as BitGroup).bgImage != null) s += " [" + (c as BitGroup).bgImage.name + "]";
         if (!c.Enabled) s += " (disabled)";
         return s;
+    }
+
+    // a row's colour tells the selection and the user's team
+    static string Tint(BitControl c)
+    {
+        Color k = c.Color;
+        return k.r == 1 && k.g == 1 && k.b == 1 ? "" : string.Format(" #{0:x2}{1:x2}{2:x2}", (int)(k.r * 255), (int)(k.g * 255), (int)(k.b * 255));
     }
 
     static string F(float v) { return Math.Round(v).ToString(CultureInfo.InvariantCulture); }

@@ -211,9 +211,9 @@ public static class Scenes
         oy.gridPlayers = Grid(oy, "gridPlayers", "num,block,poz,foto,ad,guc,select");
         oy.moveIcon = C<BitSprite>(oy, "moveIcon");
 
-        var hm = W<Menu_HaftaMaclar>();
+        var hm = W<Menu_HaftaMaclar>("week matches");
         hm.grid = Grid(hm, "grid", Match);
-        var hs = W<Menu_HaftaSonuc>();
+        var hs = W<Menu_HaftaSonuc>("week results");
         hs.grid = Grid(hs, "grid", Match);
 
         var tb = W<Menu_TurnuvaBaslat>("new tournament", "choose your team");
@@ -273,19 +273,29 @@ public static class Scenes
         "Bip01 L Hand:-0.45,1,0", "Bip01 R Hand:0.45,1,0", "Bip01 L Thigh:-0.12,0.75,0", "Bip01 R Thigh:0.12,0.75,0",
         "Bip01 L Calf:-0.12,0.4,0", "Bip01 R Calf:0.12,0.4,0", "Bip01 L Foot:-0.12,0.08,0.05", "Bip01 R Foot:0.12,0.08,0.05" };
 
-    static GameObject PlayerModel()
+    // assets outlive scenes, as Unity's do: each prefab is made once
+    static Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
+
+    static GameObject Prefab(string name, System.Action<GameObject> make)
     {
-        GameObject g = Go("player");
+        GameObject g;
+        if (_prefabs.TryGetValue(name, out g) && g != null) return g;
+        make(g = Go(name));
+        Engine.MakePrefab(g);
+        return _prefabs[name] = g;
+    }
+
+    static GameObject PlayerModel() { return Prefab("player", g =>
+    {
         g.AddComponent<Animator>();
-        foreach (string part in new[] { "body", "head", "hair", "shorts", "socks" }) R(g.transform, part);
+        // BasePlayerController.Setup colours the materials by name: uniform, skin, head, hair
+        foreach (string part in new[] { "uniform", "skin", "head", "hair" }) R(g.transform, part).material.name = part;
         foreach (string b in Bones)
         {
             float[] v = b.Split(':')[1].Split(',').Select(s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
             Go(b.Split(':')[0], g.transform, v[0], v[1], v[2]);
         }
-        Engine.MakePrefab(g);
-        return g;
-    }
+    }); }
 
     // run-up states move the shooter to the ball (root motion, m/s)
     static RuntimeAnimatorController PlayerAC()
@@ -309,28 +319,33 @@ public static class Scenes
         for (int i = 1; i <= 4; i++) R(st, "panel0" + i, 60, 0.5f, -12 + 6 * i);
 
         // Area's zones on the ground (x, z): goal line x = 55, posts z = -3.75 and 3.75
-        Zone("goal", 55, -3.75f, 57.5f, -3.75f, 57.5f, 3.75f, 55, 3.75f);
-        Zone("game", 0, -36, 55, -36, 55, 36, 0, 36);
-        Zone("cam", 20, -30, 57.5f, -30, 57.5f, 30, 20, 30);
-        Zone("goalLeft", 52, -6, 57, -6, 57, -0.9f, 52, -0.9f);
-        Zone("goalMiddle", 52, -0.9f, 57, -0.9f, 57, 0.9f, 52, 0.9f);
-        Zone("goalRight", 52, 0.9f, 57, 0.9f, 57, 6, 52, 6);
+        Transform area = Go("Area").AddComponent<Area>().transform;
+        Zone(area, "goal", 55, -3.75f, 57.5f, -3.75f, 57.5f, 3.75f, 55, 3.75f);
+        Zone(area, "game", 0, -36, 55, -36, 55, 36, 0, 36);
+        Zone(area, "cam", 20, -30, 57.5f, -30, 57.5f, 30, 20, 30);
+        Zone(area, "goalLeft", 52, -6, 57, -6, 57, -0.9f, 52, -0.9f);
+        Zone(area, "goalMiddle", 52, -0.9f, 57, -0.9f, 57, 0.9f, 52, 0.9f);
+        Zone(area, "goalRight", 52, 0.9f, 57, 0.9f, 57, 6, 52, 6);
 
         var rc = Go("RobotCam", null, 58, 0, -8).AddComponent<RobotCam>();
         rc.gameObject.AddComponent<Animation>();
         rc.eye = Go("eye", rc, 0, 2.5f, 0).transform;
 
         // stands along the pitch (x) and behind the goal (z)
+        GameObject fan = Prefab("fan", g => R(g.transform, "body"));
         foreach (var (name, x, z, dir) in new[] { ("crowd left", 30f, -40f, CrowdDirection.x), ("crowd right", 30f, 40f, CrowdDirection.x), ("crowd goal", 64f, -20f, CrowdDirection.z) })
         {
             Crowd c = Go(name, null, x, 0, z).AddComponent<Crowd>();
             c.direction = dir;
+            c.objs = new[] { fan };
+            c.count = 12;
+            c.space = 3;
         }
     }
 
-    static void Zone(string name, params float[] xz)
+    static void Zone(Transform area, string name, params float[] xz)
     {
-        RealTimeZone z = Go(name).AddComponent<RealTimeZone>();
+        RealTimeZone z = Go(name, area).AddComponent<RealTimeZone>();
         z.visible = false;
         for (int i = 0; i < xz.Length; i += 2) R(z, "point", xz[i], 0, xz[i + 1]);
     }
@@ -342,6 +357,10 @@ public static class Scenes
         T gc = Go("GameController").AddComponent<T>();
         Camera cam = Go("Main Camera", null, 40, 2, 0).AddComponent<Camera>();
         gc.cam = cam.gameObject.AddComponent<CameraController>();
+        // the camera's places: behind the penalty spot (1-3, the player shoots), behind the goal (4-6, the player keeps goal)
+        gc.cam.points = Go("camera points").transform;
+        float[] p = { 33, 2.6f, 37, 2.2f, 42, 1.8f, 63, 3, 61, 2.6f, 59, 2.2f };
+        for (int i = 0; i < 6; i++) Go("point (" + (i + 1) + ")", gc.cam.points, p[2 * i], p[2 * i + 1], 0);
         gc.ballPointer = R(null, "ballPointer");
         gc.fpsText = Go("fps").AddComponent<Text>();
         gc.fpsText.enabled = false;
@@ -350,15 +369,13 @@ public static class Scenes
         return gc;
     }
 
-    static GameObject Ball()
+    static GameObject Ball() { return Prefab("ball", g =>
     {
-        GameObject g = Go("ball");
         g.AddComponent<Rigidbody>();
-        g.AddComponent<Collider>().size = Vector3.one * 0.22f;
+        g.AddComponent<AudioSource>();
+        g.AddComponent<BallController>().clipShot = Clip("ball_shot");
         R(g.transform, "skin");
-        Engine.MakePrefab(g);
-        return g;
-    }
+    }); }
 
     // the free-kick spots "point (1)" to "point (16)", 18 to 30 m from the goal
     static Transform ShotPoints()
@@ -447,12 +464,9 @@ public static class Scenes
         gc.gkAC = GkAC();
         gc.pAC = PlayerAC();
         // walls of three, four and five players
-        gc.barrageObjs = new[] { 3, 4, 5 }.Select(n =>
+        gc.barrageObjs = new[] { 3, 4, 5 }.Select(n => Prefab("barrage " + n, w =>
         {
-            GameObject w = Go("barrage " + n);
-            for (int i = 0; i < n; i++) Go("wall player", w.transform, (i - (n - 1) / 2f) * 0.6f).AddComponent<Collider>().size = new Vector3(0.5f, 1.8f, 0.3f);
-            Engine.MakePrefab(w);
-            return w;
-        }).ToArray();
+            for (int i = 0; i < n; i++) R(w.transform, "wall player", (i - (n - 1) / 2f) * 0.6f, 0.9f, 0);
+        })).ToArray();
     }
 }

@@ -60,7 +60,6 @@ namespace UnityEngine
             if (tmin > tmax || tmin < 0 || tmin > maxDistance) return false;
             hitInfo.point = ray.GetPoint(tmin);
             hitInfo.distance = tmin;
-            hitInfo.collider = this;
             return true;
         }
     }
@@ -115,35 +114,24 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string state;
-        internal float time;
         public bool IsName(string name) { return state == name; }
-        public float normalizedTime { get { return time; } }
     }
 
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         [NonSerialized] string _state;
-        [NonSerialized] float _time;
         [NonSerialized] Dictionary<string, bool> _bools = new Dictionary<string, bool>();
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            _state = stateName;
-            _time = normalizedTime > 0 ? normalizedTime : 0;
-        }
-        public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { Play(stateName, layer, normalizedTime); }
+        public void Play(string stateName, int layer = -1) { _state = stateName; }
         public void SetBool(string name, bool value) { _bools[name] = value; }
-        public bool GetBool(string name) { bool v; return _bools.TryGetValue(name, out v) && v; }
-        // every state lasts 1 s
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = _state, time = _time }; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = _state }; }
 
         // root motion: a state to which the controller gives a speed moves the object forward on the ground
         internal override void Frame(float dt)
         {
-            if (!enabled || _state == null) return;
-            _time += dt;
             float speed;
+            if (!enabled || _state == null) return;
             if (runtimeAnimatorController == null || runtimeAnimatorController.rootMotion == null || !runtimeAnimatorController.rootMotion.TryGetValue(_state, out speed)) return;
             Vector3 f = transform.forward;
             f.y = 0;
@@ -196,7 +184,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1;
         [NonSerialized] bool _playing;
         public bool isPlaying { get { return _playing; } }
         public void Play() { _playing = clip != null; }

@@ -370,9 +370,7 @@ namespace UnityEngine.Advertisements
         public static bool isSupported { get { return true; } }
         public static bool isInitialized { get; private set; }
         public static void Initialize(string gameId, bool testMode = false) { isInitialized = true; }
-        public static bool IsReady(string placementId = null) { return false; }
-        public static void Show(ShowOptions showOptions) { Show(null, showOptions); }
-        public static void Show(string placementId = null, ShowOptions showOptions = null)
+        public static void Show(string placementId, ShowOptions showOptions)
         {
             if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(ShowResult.Failed);
         }
