@@ -18,7 +18,8 @@ public static class Driver
         Application.isMobilePlatform = phone;
         if (dataPath != null) Application.persistentDataPath = dataPath;
         Scenes.Register();
-        if (practice) Game.scene = "game2";
+        // the practice scene "game2" stands in the stadium as a match does; Init's Game.Initialize does not run before it
+        if (practice) { Game.scene = "game2"; Game.Initialize(); }
         Engine.LoadScene(practice ? "stadium" : "init");
         Run(1.5f);
     }
@@ -53,8 +54,7 @@ public static class Driver
         foreach (GameObject r in Engine.roots)
         {
             BitControl c = r.GetComponent<BitControl>();
-            if (c != null && c.Parent == null) list.Add(c);
-            if (c != null) list.AddRange(Below(c));
+            if (c != null) { list.Add(c); list.AddRange(Below(c)); }
         }
         return list;
     }
@@ -65,8 +65,7 @@ public static class Driver
         foreach (Transform t in c.transform)
         {
             BitControl ch = t.GetComponent<BitControl>();
-            if (ch != null) list.Add(ch);
-            if (ch != null) list.AddRange(Below(ch));
+            if (ch != null) { list.Add(ch); list.AddRange(Below(ch)); }
         }
         return list;
     }
@@ -109,9 +108,10 @@ public static class Driver
     // Press on one control, move over another and release: MouseDown, MouseMove, MouseEnter, MouseUp.
     public static string Drag(string from, string to)
     {
-        string err = Reach(from, out BitControl a) ?? Reach(to, out BitControl b);
+        BitControl a, b = null;
+        string err = Reach(from, out a);
+        if (err == null) err = Reach(to, out b);
         if (err != null) return err;
-        b = Find(to);
         Vector2 p = a.AbsolutePosition.center, q = b.AbsolutePosition.center;
         a.Down(p);
         Run(step);
@@ -185,7 +185,7 @@ public static class Driver
         // a button's "text" label is told on the button's line; a group of leaves on one line
         BitControl text = Below(c).FirstOrDefault(x => x.name == "text" && x.Parent == c && Shown(x) && x.transform.childCount == 0);
         List<BitControl> kids = Below(c).Where(x => x.Parent == c && x != text && Shown(x) && (grid == null || x.name[0] != '_')).ToList();
-        if (grid == null && kids.Count == 0 && Leaf(c) == "") return;   // nothing to tell
+        if (!Tells(c)) return;
         sb.Append(' ', depth * 2).Append(c.name).Append(kids.Count == 0 ? Leaf(c) : Describe(c)).Append(text == null ? "" : Describe(text));
         if (grid == null && kids.Count > 1 && kids.All(k => !Below(k).Any(Shown)))
         {
@@ -199,9 +199,14 @@ public static class Driver
             for (int i = 0; i < grid.rows.Count; i++)
                 if (Shown(grid.rows[i].control))
                     sb.Append(' ', depth * 2 + 2).Append("row " + i + Describe(grid.rows[i].control) + Tint(grid.rows[i].control) + ":")
-                      .AppendLine(string.Concat(Below(grid.rows[i].control).Where(Shown).Select(x => " " + x.name + Describe(x))));
+                      .AppendLine(string.Concat(Below(grid.rows[i].control).Where(Shown).Select(x => " " + x.name + Leaf(x))));
         }
         foreach (BitControl ch in kids) Print(sb, ch, depth + 1);
+    }
+
+    static bool Tells(BitControl c)
+    {
+        return c.GetComponent<GridController>() != null || Leaf(c) != "" || Below(c).Any(x => x.Parent == c && Shown(x) && Tells(x));
     }
 
     static string Leaf(BitControl c) { string d = Describe(c); return d == "" ? Tint(c) : d; }
@@ -213,10 +218,12 @@ public static class Driver
         if (c.Image != null) s += " [" + c.Image.name + "]";
         if (c is BitGroup && (c as BitGroup).bgImage != null) s += " [" + (c as BitGroup).bgImage.name + "]";
         if (!c.Enabled) s += " (disabled)";
+        float a = c.Parent == null ? 1 : c.Parent.Color.a;   // opacity, when it differs from the parent's (JQ fades a group as one)
+        if (c.Color.a < 0.99f && Math.Abs(c.Color.a - a) > 0.01f) s += " " + (int)(c.Color.a * 100) + "%";
         return s;
     }
 
-    // a row's colour tells the selection and the user's team
+    // a colour: a row's marks the selection and the user's team, a scoreboard slot a goal or a miss
     static string Tint(BitControl c)
     {
         Color k = c.Color;

@@ -38,7 +38,7 @@ public static class Scenes
     }
 
     static BitLabel L(Component p, string name, string text = null) { return C<BitLabel>(p, name, text); }
-    static BitGroup B(Component p, string name, string text = null) { return C<BitGroup>(p, name, text); }
+    static BitGroup B(Component p, string name) { return C<BitGroup>(p, name); }
     static void Ls(Component p, string names) { foreach (string n in names.Split(',')) L(p, n.Trim()); }
 
     // a button with a "text" child, as NavBar, MenuItem and Menu_Raundlar read them
@@ -69,12 +69,12 @@ public static class Scenes
     }
 
     // a grid as GridController finds it; cells: the row template's controls, one per key the menu shows or touches
-    static GridController Grid(Component p, string name, string cells, string header = null)
+    static GridController Grid(Component p, string name, string cells, string header = null, string title = null)
     {
         BitGroup g = B(p, name);
         g.Size = new Size(480, 360);
         BitGroup h = B(g, "_headerControl");
-        C<BitLabel>(h, "_columnText");
+        C<BitLabel>(h, "_columnText", title);
         if (header != null) Ls(h, header);
         C<BitSprite>(g, "_loadingAnim");
         BitScrollView s = C<BitScrollView>(g, "_scrollControl");
@@ -86,9 +86,9 @@ public static class Scenes
         return g.gameObject.AddComponent<GridController>();
     }
 
-    static GridController[] Grids(Component p, string name, int n, string cells, string header = null)
+    static GridController[] Grids(Component p, string name, int n, string cells, string header = null, string title = null)
     {
-        return Enumerable.Range(1, n).Select(i => Grid(p, name + " " + i, cells, header)).ToArray();
+        return Enumerable.Range(1, n).Select(i => Grid(p, name + " " + i, cells, header, title == null ? null : title + " " + i)).ToArray();
     }
 
     static Texture2D Tex(string name) { return Resources.Load<Texture2D>("textures/" + name); }
@@ -218,7 +218,7 @@ public static class Scenes
 
         var tb = W<Menu_TurnuvaBaslat>("new tournament", "choose your team");
         tb.pnlTeams = B(tb, "pnlTeams");
-        tb.gridTeams = Grids(tb.pnlTeams, "pot", 4, "logo,ad,ulke,guc");
+        tb.gridTeams = Grids(tb.pnlTeams, "pot", 4, "logo,ad,ulke,guc", null, "POT");
         tb.pnlGroups = B(tb, "pnlGroups");
         tb.gridGroups = Grids(tb.pnlGroups, "draw", 8, "logo,ad,ulke");
 
@@ -231,7 +231,7 @@ public static class Scenes
         TB(p0, "btn back group", "<");
         TB(p0, "btn next group", ">");
         gr.grid_standing = Grid(p0, "grid_standing", "status," + Standing);
-        gr.grid_weeks = Grids(p0, "week", 6, Match, "status");
+        gr.grid_weeks = Grids(p0, "week", 6, Match, "status", "WEEK");
         gr.grid_groups = Grids(p1, "group", 8, "status," + Standing);
         TB(p2, "title week", "");
         TB(p2, "btn back week", "<");
@@ -253,7 +253,9 @@ public static class Scenes
         C<BitSprite>(ss, "cup").Image = Tex("cup");
         Ls(ss, "org_logo,org_flag,org_ad,takim_logo,takim_ad");
         ss.stars = Enumerable.Range(1, 3).Select(i => (BitControl)C<BitSprite>(ss, "star " + i)).ToList();
+        ss.stars.ForEach(c => c.Image = Tex("star"));
         ss.glares = Enumerable.Range(1, 3).Select(i => (BitControl)C<BitSprite>(ss, "glare " + i)).ToList();
+        ss.glares.ForEach(c => c.Image = Tex("glare"));
 
         var mb = W<Menu_MacBaslat>();
         BitGroup match = B(mb, "match");
@@ -268,10 +270,12 @@ public static class Scenes
 
     // ---- the player model (a prefab) and its animator controllers
 
-    static readonly string[] Bones = { "Bip01 Head:0,1.7,0", "Bip01 Spine:0,1.2,0", "Bip01 Pelvis:0,0.95,0",
-        "Bip01 L UpperArm:-0.2,1.45,0", "Bip01 R UpperArm:0.2,1.45,0", "Bip01 L Forearm:-0.35,1.2,0", "Bip01 R Forearm:0.35,1.2,0",
-        "Bip01 L Hand:-0.45,1,0", "Bip01 R Hand:0.45,1,0", "Bip01 L Thigh:-0.12,0.75,0", "Bip01 R Thigh:0.12,0.75,0",
-        "Bip01 L Calf:-0.12,0.4,0", "Bip01 R Calf:0.12,0.4,0", "Bip01 L Foot:-0.12,0.08,0.05", "Bip01 R Foot:0.12,0.08,0.05" };
+    // the model's bones in its bind pose (a T-pose: an unanimated model stands so), facing +z
+    static readonly string[] Bones = { "Bip01 Pelvis:0,0.95,0", "Bip01 Spine:0,1.2,0", "Bip01 Head:0,1.7,0",
+        "Bip01 L UpperArm:-0.2,1.45,0", "Bip01 L Forearm:-0.5,1.45,0", "Bip01 L Hand:-0.8,1.45,0",
+        "Bip01 R UpperArm:0.2,1.45,0", "Bip01 R Forearm:0.5,1.45,0", "Bip01 R Hand:0.8,1.45,0",
+        "Bip01 L Thigh:-0.12,0.75,0", "Bip01 L Calf:-0.12,0.4,0", "Bip01 L Foot:-0.12,0.08,0.05",
+        "Bip01 R Thigh:0.12,0.75,0", "Bip01 R Calf:0.12,0.4,0", "Bip01 R Foot:0.12,0.08,0.05" };
 
     // assets outlive scenes, as Unity's do: each prefab is made once
     static Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
@@ -377,7 +381,7 @@ public static class Scenes
         R(g.transform, "skin");
     }); }
 
-    // the free-kick spots "point (1)" to "point (16)", 18 to 30 m from the goal
+    // the free-kick spots "point (1)" to "point (16)", 21 to 32 m from the goal
     static Transform ShotPoints()
     {
         Transform t = Go("shotPoints").transform;
