@@ -301,7 +301,7 @@ public static class Scenes
         }
     }); }
 
-    // run-up states move the shooter to the ball (root motion, m/s)
+    // run-up states move the shooter to the ball and past it (root motion, m/s for the clip's 1 s)
     static RuntimeAnimatorController PlayerAC()
     {
         var ac = new RuntimeAnimatorController { name = "player" };
@@ -309,7 +309,19 @@ public static class Scenes
         return ac;
     }
 
-    static RuntimeAnimatorController GkAC() { return new RuntimeAnimatorController { name = "goalkeeper" }; }
+    // dive states carry the keeper sideways ("sol" to his left, "sag" to his right; root motion, m/s for the clip's 1 s)
+    static RuntimeAnimatorController GkAC()
+    {
+        var ac = new RuntimeAnimatorController { name = "goalkeeper" };
+        var dives = new Dictionary<string, float> { { "k_ziplama_@_3_1", 2 }, { "k_ziplama_@_3_2", 2 }, { "k_ziplama_@_3_3", 2 },
+            { "k_top_cel_@_hav", 1.5f }, { "k_top_cel_@_hav_2", 1 }, { "k_plonjon_@", 1 }, { "k_top_al_@_yer", 1 } };
+        foreach (var d in dives)
+        {
+            ac.rootMotionRight[d.Key.Replace("@", "sol")] = -d.Value;
+            ac.rootMotionRight[d.Key.Replace("@", "sag")] = d.Value;
+        }
+        return ac;
+    }
 
     // ---- scene "stadium": the pitch, the goal, the zones, the robot camera, the crowd
 

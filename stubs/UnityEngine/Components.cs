@@ -9,9 +9,11 @@ namespace UnityEngine
     public class AudioClip : Object { }
     public class TextAsset : Object { public string text { get; internal set; } }
 
+    // the clips are art and absent: a state's root motion is a speed (m/s) along the object's own axes for the clip's length (1 s)
     public class RuntimeAnimatorController : Object
     {
-        public Dictionary<string, float> rootMotion = new Dictionary<string, float>();
+        public Dictionary<string, float> rootMotion = new Dictionary<string, float>();       // forward
+        public Dictionary<string, float> rootMotionRight = new Dictionary<string, float>();  // sideways, to the object's right (negative: left)
     }
 
     public class Material : Object
@@ -121,21 +123,26 @@ namespace UnityEngine
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         [NonSerialized] string _state;
+        [NonSerialized] float _time;
         [NonSerialized] Dictionary<string, bool> _bools = new Dictionary<string, bool>();
 
-        public void Play(string stateName, int layer = -1) { _state = stateName; }
+        // as in Unity, playing the current state again lets it go on
+        public void Play(string stateName, int layer = -1) { if (stateName != _state) _time = 0; _state = stateName; }
         public void SetBool(string name, bool value) { _bools[name] = value; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = _state }; }
 
-        // root motion: a state to which the controller gives a speed moves the object forward on the ground
+        // root motion: while its 1-s clip plays, a state moves the object on the ground by the controller's speeds
         internal override void Frame(float dt)
         {
-            float speed;
-            if (!enabled || _state == null) return;
-            if (runtimeAnimatorController == null || runtimeAnimatorController.rootMotion == null || !runtimeAnimatorController.rootMotion.TryGetValue(_state, out speed)) return;
-            Vector3 f = transform.forward;
-            f.y = 0;
-            transform.position += f.normalized * speed * dt;
+            float forward, right, t = Math.Min(dt, 1 - _time);
+            if (!enabled || _state == null || runtimeAnimatorController == null) return;
+            _time += dt;
+            if (t <= 0) return;
+            runtimeAnimatorController.rootMotion.TryGetValue(_state, out forward);
+            runtimeAnimatorController.rootMotionRight.TryGetValue(_state, out right);
+            Vector3 f = transform.forward, r = transform.right;
+            f.y = r.y = 0;
+            transform.position += (f.normalized * forward + r.normalized * right) * t;
         }
     }
 

@@ -122,11 +122,13 @@ public class BasePlayerController : MotionController
         head.rotation = Quaternion.Lerp(head.rotation, rot, Time.deltaTime * 5);
     }
 
-    //+ the bone whose line from the hips the ball touched in its last frame's move, or null
+    //+ the bone whose line from the hips the ball touches within half a frame of now, or null
+    //  (each place on the ball's path meets the body as it stands at the nearest frame; the goal zone is checked
+    //  in Update, before this, so a ball that will be over the line next frame is met now)
     public Transform GetTouchedBone(Transform obj)
     {
-        Vector3 end = obj.position;
-        Vector3 start = end - ball.direction * ball.speed * Time.deltaTime;
+        Vector3 move = ball.direction * ball.speed * Time.deltaTime / 2;
+        Vector3 start = obj.position - move, end = obj.position + move;
         Vector3 hip = ((lfoot.position + rfoot.position) / 2 + head.position) / 2;
         int steps = 1 + (int)(Vector3.Distance(start, end) / ball.radius);
         float min = ball.radius + BoneRadius;
