@@ -79,13 +79,16 @@ public abstract class GameController : MonoBehaviour
     //+ the shooter's swipe with the mouse
     public void LoopPc1()
     {
+        if (ShowTutorial())
+            return;
+
         TouchLoop(Input.GetMouseButtonDown(0), Input.GetMouseButtonUp(0), Input.mousePosition);
     }
 
     //+ the shooter's swipe with a finger
     public void LoopMobile1()
     {
-        if (Input.touchCount == 0)
+        if (ShowTutorial() || Input.touchCount == 0)
             return;
 
         Touch touch = Input.GetTouch(0);
@@ -105,16 +108,20 @@ public abstract class GameController : MonoBehaviour
     }
 
     //+ a swipe starts at the ball; its points are collected until it ends
+    //+ the swipe hint before the player's first shot of a match, while no career match was played
+    bool ShowTutorial()
+    {
+        if (Game.gameCount > 0 || _tutorialShown || Menu_Tutorial.current == null)
+            return false;
+
+        _tutorialShown = true;
+        Game.isPause = true;
+        Menu_Tutorial.current.Show(() => Game.isPause = false);
+        return true;
+    }
+
     void TouchLoop(bool down, bool up, Vector3 screenPoint)
     {
-        if (Game.gameCount == 0 && !_tutorialShown && Menu_Tutorial.current != null)
-        {
-            _tutorialShown = true;
-            Game.isPause = true;
-            Menu_Tutorial.current.Show(() => Game.isPause = false);
-            return;
-        }
-
         Vector3 point = ScreenToWorld(screenPoint);
 
         if (down)

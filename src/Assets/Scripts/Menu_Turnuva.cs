@@ -193,7 +193,7 @@ public class Menu_Turnuva : BaseGUIMenu
         int winner = gm.GetTeamStats(User.team.id).num;
         if (gm.isComplated)
         {
-            if ((gm.phase == Phase.groups && winner<3) || winner<2)
+            if ((gm.phase == Phase.groups && (winner<3 || winner==3 && gm.id<4 && League.GetGroups(Phase.groups).Count==6)) || winner<2)
             {
                 if (League.org.kisa_ad == "CA16" && gm.phase == Phase.groups)
                 {
