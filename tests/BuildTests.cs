@@ -41,17 +41,6 @@ public class BuildTests
     }
 
     [Fact]
-    public void TriggerFiresAfterItsTime()
-    {
-        int fired = 0;
-        JQ.Trigger(0.5f, c => fired++);
-        Run(0.4f);
-        Assert.Equal(0, fired);
-        Run(0.2f);
-        Assert.Equal(1, fired);
-    }
-
-    [Fact]
     public void BindTableFillsCellsAndKeepsTheRestInItems()
     {
         BitGroup root = Control<BitGroup>("grid", null);

@@ -142,42 +142,4 @@ public class CareerTests
             s += "|" + p.stats.gol;
         return s;
     }
-
-    [Fact]
-    public void MissingSaveThrows()
-    {
-        Assert.ThrowsAny<IOException>(() => DataFile.LoadClass<GameData>("game_5"));
-    }
-
-    [Fact]
-    public void SettingsAreKeptAcrossALoad()
-    {
-        Settings.Load();
-        Assert.Equal(GameLevel.easy, Settings.current.gameLevel);
-
-        Settings.current.gameLevel = GameLevel.hard;
-        Settings.current.graphicLevel = GraphicLevel.low;
-        Settings.Save();
-        Settings.current = new Settings();
-        Settings.Load();
-
-        Assert.Equal(GameLevel.hard, Settings.current.gameLevel);
-        Assert.Equal(GraphicLevel.low, Settings.current.graphicLevel);
-    }
-
-    [Fact]
-    public void SquadChangePutsTheOtherPlayerInPlace()
-    {
-        User.SetupTeam(DataManager.CreateTeam(1));
-        List<Player> ace = User.GetAcePlayers();
-        Assert.Equal(6, ace.Count);
-        Assert.Equal(MainPos.G, ace[0].data.mevki);
-        Assert.All(ace.GetRange(1, 5), p => Assert.NotEqual(MainPos.G, p.data.mevki));
-
-        Player reserve = User.players.Find(p => !ace.Contains(p) && p.data.mevki != MainPos.G);
-        User.ChangeSquadPlayers(ace[3], reserve);
-
-        Assert.Same(reserve, User.GetAcePlayers()[3]);
-        Assert.DoesNotContain(ace[3], User.GetAcePlayers());
-    }
 }

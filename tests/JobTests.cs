@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 
-// The jobs of PROJECT.md played as a user plays them: through the host's Driver (example/Host), clicking controls
-// by name and reading what the screen shows; the game's statics only where the screen does not show the result.
+// The game's jobs played as a user plays them: start and sound, settings, a new career, a league season with its
+// standings, fixture, squad, save and load, a tournament, a quick match, free kicks, pause and exit, the match end
+// and free-kick practice. They go through the host's Driver (example/Host), clicking controls by name and reading
+// what the screen shows; the game's statics only where the screen does not show the result.
 public class JobTests : IDisposable
 {
     readonly string dir = Path.Combine(Path.GetTempPath(), "jobs_" + Guid.NewGuid().ToString("N"));
@@ -36,7 +38,7 @@ public class JobTests : IDisposable
     static void Wait(float s) { Driver.Run(s); }
     static BitControl F(string path) { BitControl c = Driver.Find(path); Assert.True(c != null, "no control " + path); return c; }
     static string Text(string path) { return F(path).Text; }
-    static bool Shown(string path) { BitControl c = Driver.Find(path); return c != null && c.gameObject.activeInHierarchy && c.IsShown; }
+    static bool Shown(string path) { BitControl c = Driver.Find(path); return c != null && c.IsShown; }
     static GridController Grid(string path) { return F(path).GetComponent<GridController>(); }
     static List<string> Cells(string grid, string cell) { return Grid(grid).rows.Select(r => r[cell].Text).ToList(); }
     static string Image(string path) { return F(path).Image == null ? null : F(path).Image.name; }
@@ -501,6 +503,8 @@ public class JobTests : IDisposable
         Assert.NotEqual(first, Text("grid1/row 0/ad"));
         Click("btn1");
         Assert.DoesNotContain(first, Cells("grid1", "ad").Concat(Cells("grid2", "ad")));
+        Click("btn_n1");
+        Assert.Equal(DataManager.CreateTeams(TeamType.national).Select(t => t.ad).OrderBy(a => a).ElementAt(10), Text("grid1/row 0/ad"));
         Click("btn0");
         Assert.Equal(first, Text("grid1/row 0/ad"));
 

@@ -70,7 +70,7 @@ public static class Driver
         return list;
     }
 
-    static bool Shown(BitControl c) { return c != null && c.gameObject.activeInHierarchy && c.IsShown; }
+    static bool Shown(BitControl c) { return c != null && c.IsShown; }
 
     static string Reach(string path, out BitControl c)
     {
@@ -89,8 +89,8 @@ public static class Driver
         if (err != null) return err;
         Vector2 p = c.AbsolutePosition.center;
         c.Enter(p);
-        c.Down(p);
-        c.Up(p);
+        c.Down();
+        c.Up();
         c.Click();
         Run(step);
         return null;
@@ -112,13 +112,13 @@ public static class Driver
         string err = Reach(from, out a);
         if (err == null) err = Reach(to, out b);
         if (err != null) return err;
-        Vector2 p = a.AbsolutePosition.center, q = b.AbsolutePosition.center;
-        a.Down(p);
+        Vector2 q = b.AbsolutePosition.center;
+        a.Down();
         Run(step);
         for (BitControl s = a; s != null; s = s.Parent) s.Move(q);
         b.Enter(q);
         Run(step);
-        a.Up(q);
+        a.Up();
         Run(step);
         return null;
     }
@@ -133,12 +133,12 @@ public static class Driver
             if (phone)
             {
                 TouchPhase ph = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
-                Input.SetTouches(new Touch { fingerId = 0, position = p, phase = ph });
+                Input.SetTouches(new Touch { position = p, phase = ph });
             }
             else Input.SetMouse(p, true);
             Engine.Step(step);
         }
-        if (phone) Input.SetTouches(new Touch { fingerId = 0, position = new Vector2(x2, y2), phase = TouchPhase.Ended });
+        if (phone) Input.SetTouches(new Touch { position = new Vector2(x2, y2), phase = TouchPhase.Ended });
         else Input.SetMouse(new Vector3(x2, y2, 0), false);
         Engine.Step(step);
         if (phone) Input.SetTouches();

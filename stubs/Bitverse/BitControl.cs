@@ -126,7 +126,7 @@ namespace Bitverse.Unity.Gui
         {
             get
             {
-                if (this == null || !gameObject.activeInHierarchy || !IsShown) return false;
+                if (this == null || !IsShown) return false;
                 for (BitControl c = this; c != null; c = c.Parent)
                     if (!c.Enabled) return false;
                 return true;
@@ -136,21 +136,21 @@ namespace Bitverse.Unity.Gui
         public bool Click()
         {
             if (!CanRaise) return false;
-            if (MouseClick != null) MouseClick(this, new MouseEventArgs(AbsolutePosition.center));
+            if (MouseClick != null) MouseClick(this, new MouseEventArgs());
             return true;
         }
 
-        public bool Down(Vector2 position)
+        public bool Down()
         {
             if (!CanRaise) return false;
-            if (MouseDown != null) MouseDown(this, new MouseEventArgs(position));
+            if (MouseDown != null) MouseDown(this, new MouseEventArgs());
             return true;
         }
 
-        public bool Up(Vector2 position)
+        public bool Up()
         {
             if (!CanRaise) return false;
-            if (MouseUp != null) MouseUp(this, new MouseEventArgs(position));
+            if (MouseUp != null) MouseUp(this, new MouseEventArgs());
             return true;
         }
 

@@ -10,24 +10,20 @@ namespace Bitverse.Unity.Gui
         public Point(float x, float y) { X = x; Y = y; }
         public Point(Vector2 p) { X = p.x; Y = p.y; }
         public Vector2 Position { get { return new Vector2(X, Y); } }
-        public override string ToString() { return "(" + X + ", " + Y + ")"; }
     }
 
     public struct Size
     {
         public float Width, Height;
         public Size(float width, float height) { Width = width; Height = height; }
-        public override string ToString() { return Width + "x" + Height; }
     }
 
     public struct MouseEventArgs
     {
-        public Vector2 Position;
-        public MouseEventArgs(Vector2 position) { Position = position; }
     }
 
     [Flags]
-    public enum AnchorStyles { None = 0, Top = 1, Left = 2, Right = 4, Horizontal = 8, Vertical = 16, Centerd = 32 }
+    public enum AnchorStyles { Top = 1, Left = 2, Right = 4, Horizontal = 8, Vertical = 16, Centerd = 32 }
 
     public delegate void MouseClickEventHandler(object sender, MouseEventArgs e);
     public delegate void MouseDownEventHandler(object sender, MouseEventArgs e);

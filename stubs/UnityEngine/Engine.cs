@@ -15,7 +15,6 @@ namespace UnityEngine
         internal class Call { public MonoBehaviour target; public string method; public float due; public int order; }
 
         public static Action<string> sceneBuilder;
-        public static string sceneName;
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<Component> components = new List<Component>();
         internal static List<Object> destroyQueue = new List<Object>();
@@ -38,7 +37,7 @@ namespace UnityEngine
             foreach (Call c in invokes.Where(c => c.due <= Time.time).OrderBy(c => c.due).ThenBy(c => c.order).ToList())
                 if (invokes.Remove(c) && c.target != null) Send(c.target, c.method);
             foreach (Component c in components.ToList())
-                if (!c.dead && !c.go.prefab && c.go.activeInHierarchy) c.Frame(deltaTime);
+                if (!c.dead && !c.go.prefab) c.Frame(deltaTime);
             Broadcast("Update");
             Broadcast("LateUpdate");
             Broadcast("OnGUI");
@@ -69,7 +68,6 @@ namespace UnityEngine
             loads.Clear();
             _pending.Clear();
             _building = false;
-            sceneName = null;
             Time.time = Time.deltaTime = 0;
             Input.Clear();
         }
@@ -77,7 +75,7 @@ namespace UnityEngine
         public static void MakePrefab(GameObject go)
         {
             go.transform.SetParent(null, false);
-            foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) t.gameObject.prefab = true;
+            foreach (Transform t in go.GetComponentsInChildren<Transform>()) t.gameObject.prefab = true;
         }
 
         static void Load(string name, LoadSceneMode mode)
@@ -86,7 +84,6 @@ namespace UnityEngine
             {
                 objects.Where(g => !g.prefab).ToList().ForEach(Kill);
                 Sweep();
-                sceneName = name;
             }
             _building = true;
             try { if (sceneBuilder != null) sceneBuilder(name); }
@@ -96,7 +93,7 @@ namespace UnityEngine
             l.ForEach(Wake);
         }
 
-        static bool Live(Component c) { return !c.dead && c.awoken && ((Behaviour)c).enabled && !c.go.prefab && c.go.activeInHierarchy; }
+        static bool Live(Component c) { return !c.dead && c.awoken && ((Behaviour)c).enabled && !c.go.prefab; }
 
         static void Broadcast(string message)
         {
@@ -130,12 +127,7 @@ namespace UnityEngine
 
         static void Wake(Component c)
         {
-            if (c is MonoBehaviour && !c.awoken && !c.dead && !c.go.prefab && c.go.activeInHierarchy) { c.awoken = true; Send(c, "Awake"); }
-        }
-
-        internal static void WakeTree(GameObject g)
-        {
-            if (!_building) foreach (Component c in g.GetComponentsInChildren<Component>()) Wake(c);
+            if (c is MonoBehaviour && !c.awoken && !c.dead && !c.go.prefab) { c.awoken = true; Send(c, "Awake"); }
         }
 
         static void Kill(Object o)
@@ -145,7 +137,7 @@ namespace UnityEngine
             if (o is GameObject g)
             {
                 g.transform.SetParent(null, false);
-                foreach (Transform c in g.GetComponentsInChildren<Transform>(true))
+                foreach (Transform c in g.GetComponentsInChildren<Transform>())
                     foreach (Component x in c.gameObject.components) x.dead = x.gameObject.dead = true;
             }
             else if (o is Component c)
@@ -185,7 +177,6 @@ namespace UnityEngine
         static Transform Copy(Transform s, Transform parent, Dictionary<Object, Object> map, List<(Component, Component)> made)
         {
             GameObject g = new GameObject(s.name);
-            g.active = s.gameObject.activeSelf;
             Transform t = g.transform;
             map[s.gameObject] = g;
             map[s] = t;
@@ -235,17 +226,14 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Mouse0, Mouse1, Mouse2
+        RightArrow, LeftArrow, A, R, S, X, Mouse0
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
-        public int fingerId;
-        public Vector2 position, deltaPosition;
+        public Vector2 position;
         public TouchPhase phase;
     }
 
@@ -256,7 +244,6 @@ namespace UnityEngine
         static Touch[] _touches = new Touch[0];
 
         public static Vector3 mousePosition { get { return _mouse; } }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
         public static bool GetKey(KeyCode key) { return _held.Contains(key); }
@@ -280,7 +267,7 @@ namespace UnityEngine
             _down.Clear();
             _up.Clear();
             _touches = _touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
-                .Select(t => { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; return t; }).ToArray();
+                .Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToArray();
         }
         internal static void Clear() { _held.Clear(); EndFrame(); _touches = new Touch[0]; _mouse = Vector3.zero; }
     }
@@ -369,7 +356,7 @@ namespace UnityEngine.Advertisements
     {
         public static bool isSupported { get { return true; } }
         public static bool isInitialized { get; private set; }
-        public static void Initialize(string gameId, bool testMode = false) { isInitialized = true; }
+        public static void Initialize(string gameId) { isInitialized = true; }
         public static void Show(string placementId, ShowOptions showOptions)
         {
             if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(ShowResult.Failed);

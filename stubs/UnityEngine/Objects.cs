@@ -17,13 +17,10 @@ namespace UnityEngine
             return an || bn ? an && bn : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return o != null; }
         public override bool Equals(object o) { return base.Equals(o); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public static void Destroy(Object obj) { if (obj != null) Engine.destroyQueue.Add(obj); }
-        public static Object Instantiate(Object original) { return Engine.Clone(original, null, default(Quaternion)); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, default(Quaternion)); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
     }
@@ -32,9 +29,7 @@ namespace UnityEngine
     {
         internal List<Component> components = new List<Component>();
         internal bool prefab;
-        internal bool active = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -43,10 +38,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return active; } }
-        public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public void SetActive(bool value) { active = value; if (value) Engine.WakeTree(this); }
 
         public T AddComponent<T>() where T : Component { return (T)Engine.Attach(this, (Component)Activator.CreateInstance(typeof(T), true)); }
         public T GetComponent<T>()
@@ -60,16 +51,16 @@ namespace UnityEngine
             foreach (Component c in components) if (!c.dead && c is T t) l.Add(t);
             return l.ToArray();
         }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> l = new List<T>();
-            if (includeInactive || activeInHierarchy) Collect(transform, l, includeInactive);
+            Collect(transform, l);
             return l.ToArray();
         }
-        static void Collect<T>(Transform t, List<T> l, bool inactive)
+        static void Collect<T>(Transform t, List<T> l)
         {
             l.AddRange(t.gameObject.GetComponents<T>());
-            foreach (Transform c in t.children) if (inactive || c.gameObject.activeSelf) Collect(c, l, inactive);
+            foreach (Transform c in t.children) Collect(c, l);
         }
     }
 
@@ -81,8 +72,7 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         internal virtual void Frame(float dt) { }
     }
 
@@ -144,7 +134,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {

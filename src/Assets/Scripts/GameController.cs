@@ -107,7 +107,6 @@ public abstract class GameController : MonoBehaviour
             Menu_Oyun.current.JumpRight_Click(this, Vector2.zero);
     }
 
-    //+ a swipe starts at the ball; its points are collected until it ends
     //+ the swipe hint before the player's first shot of a match, while no career match was played
     bool ShowTutorial()
     {
@@ -120,6 +119,7 @@ public abstract class GameController : MonoBehaviour
         return true;
     }
 
+    //+ a swipe starts at the ball; its points are collected until it ends
     void TouchLoop(bool down, bool up, Vector3 screenPoint)
     {
         Vector3 point = ScreenToWorld(screenPoint);

@@ -91,6 +91,7 @@ public class Menu_HizliMac : BaseGUIMenu {
 
         _selRow1 = null;
         _selRow2 = null;
+        _start1 = _start2 = 0;
 
         LoadTeams(grid1, 0);
         LoadTeams(grid2, 0);
