@@ -360,8 +360,8 @@ public class JobTests : IDisposable
         Assert.Equal(League.group.stats[0].team.ad.ToUpper(), Text("takim_ad"));
     }
 
-    // the user's matches of a phase end as given, the others are played by the career classes, then Load brings the career back
-    string PlayPhaseAndLoad(Phase phase, int userGoals, int rivalGoals)
+    // the user's matches of a phase end as given, the others are played by the career classes
+    static void PlayPhase(Phase phase, int userGoals, int rivalGoals)
     {
         GroupManager gm = League.GetGroup(phase, User.team);
         for (int w = gm.nextWeek; w <= gm.weekCount; w++)
@@ -374,6 +374,12 @@ public class JobTests : IDisposable
             League.PlayGroupsWeekMatches(phase, w, false, phase == Phase.groups);
             League.IncGroupsWeek(phase);
         }
+    }
+
+    // ... then Load brings the career back
+    string PlayPhaseAndLoad(Phase phase, int userGoals, int rivalGoals)
+    {
+        PlayPhase(phase, userGoals, rivalGoals);
         GameData.Save();
         Start();
         Click("btn_yukle");
@@ -401,10 +407,11 @@ public class JobTests : IDisposable
         Assert.Equal("Select Your Team", NavTitle);
         string team = Text("pot 1/row 2/ad");
         Click("pot 1/row 2");
+        Menu_YeniOrg.current.mTeams.ForEach(t => t.ulke = "br");
         Click("btn_next");
 
-        // the draw: four groups of four, one team from each pot, the user's team marked
-        See("pnlGroups", 8);
+        // the draw, even with all teams of one country: four groups of four, one team from each pot, the user's team marked
+        Assert.True(System.Threading.Tasks.Task.Run(() => See("pnlGroups", 8)).Wait(30000), "the draw does not end");
         Wait(1);
         var drawn = Enumerable.Range(1, 4).SelectMany(i => Cells("draw " + i, "ad")).ToList();
         Assert.Equal(16, drawn.Distinct().Count());
@@ -421,6 +428,9 @@ public class JobTests : IDisposable
         Assert.True(File.Exists(Path.Combine(dir, "game_" + League.org.id + ".json")));
         Click("btn all groups");
         Assert.All(Enumerable.Range(1, 4), i => Assert.True(Shown("group " + i) && Grid("group " + i).rows.Count == 4));
+        Click("group 3");
+        Click("btn next group");
+        Assert.Equal("Group D", Grid("grid_standing").columnText);
         Click("btn all matches");
         Click("btn next week");
         Assert.Equal("Week 1", Text("title week/text"));
@@ -439,7 +449,12 @@ public class JobTests : IDisposable
         Assert.Equal(8, pairs.Count);
         Assert.Contains(team + " *", pairs);
 
-        // the quarter-final lost: eliminated
+        // the quarter-final lost: its score on the rounds tab shown again, then eliminated
+        PlayPhase(Phase.quarterFinals, 0, 2);
+        Click("btn0");
+        Click("btn1");
+        GridRow own = Grid("matches1").rows.Single(Marked);
+        Assert.Equal(own["ad1"].Text.EndsWith(" *") ? "0 - 2" : "2 - 0", own["skor"].Text);
         Assert.Equal("Quarter Finals", PlayPhaseAndLoad(Phase.quarterFinals, 0, 2));
         Assert.True(League.eliminated);
         See("Menu_Raundlar");

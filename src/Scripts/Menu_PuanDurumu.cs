@@ -236,7 +236,7 @@ public class Menu_PuanDurumu : BaseGUIMenu
 		}
         else if (grid_teamFixture.control.Visible)
         {
-			_week2 -= 9;
+			_week2 -= 10;
             if (_week2 < 1)
             {
 				_week2 = 1;
@@ -258,7 +258,7 @@ public class Menu_PuanDurumu : BaseGUIMenu
 		}
         else if (grid_teamFixture.control.Visible)
         {
-			_week2 += 9;
+			_week2 += 10;
             if (_week2 > League.group.weekCount - 9)
             {
 				_week2 = League.group.weekCount - 9;

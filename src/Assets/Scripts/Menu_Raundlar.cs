@@ -49,7 +49,7 @@ public class Menu_Raundlar : BaseGUIMenu
     void Menu_Click(object sender, MouseEventArgs e)
     {
         BitControl c = sender as BitControl;
-        if (c == _lastBtn || (Phase)c.Data > League.phase) return;
+        if ((Phase)c.Data > League.phase) return;
 
         if (_lastBtn != null)
         {

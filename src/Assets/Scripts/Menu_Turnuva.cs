@@ -276,7 +276,7 @@ public class Menu_Turnuva : BaseGUIMenu
                 while (list2.Count > 1)
                 {
                     DataTeam newTeam = Geom.SelectRandomObject(list2) as DataTeam;
-                    if (team2 != newTeam)
+                    if (League.GetGroup(Phase.groups, team1) != League.GetGroup(Phase.groups, newTeam))
                     {
                         team2 = newTeam;
                         break;

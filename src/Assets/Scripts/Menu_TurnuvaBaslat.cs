@@ -129,7 +129,7 @@ public class Menu_TurnuvaBaslat : BaseGUIMenu
         while (true)
         {
             DataTeam team = Geom.SelectRandomObject(temp) as DataTeam;
-            if (temp.Count < 3)
+            if (temp.Count < 3 || temp.TrueForAll(x => localList.Exists(y => y.ulke == (x as DataTeam).ulke)))
             {
                 return team;
             }

@@ -355,7 +355,7 @@ public class JQ : MonoBehaviour
 
 		public static Vector2 ScreenToWorld2D (Camera cam, float yPosition = 0f)
 		{
-				Vector3 pos = JQ.ScreenToWorld (cam, 0f);
+				Vector3 pos = JQ.ScreenToWorld (cam, yPosition);
 				return new Vector2 (pos.x, pos.z);
 		}
 }

@@ -91,7 +91,7 @@ public static class Trans
 	// Pitch : X
 	public static void pitch(Transform transform, float value, bool append = false)
 	{
-		Vector3 v3 = transform.localEulerAngles;
+		Vector3 v3 = transform.eulerAngles;
 		
 		if(append)
 			v3.x += value;
@@ -177,9 +177,8 @@ public static class Trans
 
 	public static Transform GetChild(Transform pranet, int index)
 	{
-		Transform[] childs = pranet.GetComponentsInChildren<Transform>();
-		if (childs == null || index >= childs.Length) return null;		
-		return childs[index];
+		if (index >= pranet.childCount) return null;
+		return pranet.GetChild(index);
 	}
 
 	public static Transform GetChild(GameObject pranet, int index)

@@ -237,6 +237,7 @@ public class Menu_Gruplar : BaseGUIMenu {
 
     void ShowGroupDetails(GroupManager group)
     {
+        _selGroup = _groups.IndexOf(group);
         LoadGroupMatches(group);
         LoadGroupStandign(group, grid_standing);
 
