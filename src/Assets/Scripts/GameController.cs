@@ -4,17 +4,14 @@ using UnityEngine.UI;
 
 public abstract class GameController : MonoBehaviour
 {
-    //+
     public static GameController current;
 
-    //~
     public AudioClip clipMain;
     public AudioClip clipEnd;
     public CameraController cam;
     public Renderer ballPointer;
     public Text fpsText;
 
-    //+
     [HideInInspector]
     public BallController ball;
     [HideInInspector]
@@ -28,16 +25,14 @@ public abstract class GameController : MonoBehaviour
     [HideInInspector]
     public float maxShotSpeed = 25;
 
-    //+ the swipe's points in the world, from the ball to where it aims
+    // the swipe's points in the world, from the ball to where it aims
     [HideInInspector]
     public List<Vector3> touchPoints = new List<Vector3>();
 
-    //+
     AudioSource _audio;
     bool _touching, _tutorialShown;
     float _touchTime;
 
-    //+
     public void Initialize()
     {
         _audio = GetComponent<AudioSource>();
@@ -46,7 +41,7 @@ public abstract class GameController : MonoBehaviour
             _audio = gameObject.AddComponent<AudioSource>();
     }
 
-    //+ a looping clip stays as the background; the others sound over it
+    // a looping clip stays as the background; the others sound over it
     public void PlaySound(AudioClip clip, bool loop = false)
     {
         lastClip = clip;
@@ -61,13 +56,11 @@ public abstract class GameController : MonoBehaviour
             _audio.PlayOneShot(clip);
     }
 
-    //+
     public void ShowFps()
     {
         fpsText.text = (int)(1 / Time.deltaTime) + " FPS";
     }
 
-    //+
     public void ShowBallPointer(bool show, Vector2 position = default(Vector2))
     {
         ballPointer.enabled = show;
@@ -76,7 +69,7 @@ public abstract class GameController : MonoBehaviour
             ballPointer.transform.position = Geom.V3(position, ballPointer.transform.position.y);
     }
 
-    //+ the shooter's swipe with the mouse
+    // the shooter's swipe with the mouse
     public void LoopPc1()
     {
         if (ShowTutorial())
@@ -85,7 +78,7 @@ public abstract class GameController : MonoBehaviour
         TouchLoop(Input.GetMouseButtonDown(0), Input.GetMouseButtonUp(0), Input.mousePosition);
     }
 
-    //+ the shooter's swipe with a finger
+    // the shooter's swipe with a finger
     public void LoopMobile1()
     {
         if (ShowTutorial() || Input.touchCount == 0)
@@ -95,7 +88,7 @@ public abstract class GameController : MonoBehaviour
         TouchLoop(touch.phase == TouchPhase.Began, touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled, touch.position);
     }
 
-    //+ the keeper's keys when the computer shoots, as the glove buttons
+    // the keeper's keys when the computer shoots, as the glove buttons
     public void LoopPc2()
     {
         if (!Menu_Oyun.current.btn_jumpLeft.Visible)
@@ -107,7 +100,7 @@ public abstract class GameController : MonoBehaviour
             Menu_Oyun.current.JumpRight_Click(this, Vector2.zero);
     }
 
-    //+ the swipe hint before the player's first shot of a match, while no career match was played
+    // the swipe hint before the player's first shot of a match, while no career match was played
     bool ShowTutorial()
     {
         if (Game.gameCount > 0 || _tutorialShown || Menu_Tutorial.current == null)
@@ -119,7 +112,7 @@ public abstract class GameController : MonoBehaviour
         return true;
     }
 
-    //+ a swipe starts at the ball; its points are collected until it ends
+    // a swipe starts at the ball; its points are collected until it ends
     void TouchLoop(bool down, bool up, Vector3 screenPoint)
     {
         Vector3 point = ScreenToWorld(screenPoint);
@@ -143,7 +136,7 @@ public abstract class GameController : MonoBehaviour
         }
     }
 
-    //+ the point under the screen point: on the ground, or on the goal's upright plane where the ray meets that first
+    // the point under the screen point: on the ground, or on the goal's upright plane where the ray meets that first
     Vector3 ScreenToWorld(Vector3 screenPoint)
     {
         Ray ray = cam.mCamera.ScreenPointToRay(screenPoint);
@@ -154,7 +147,7 @@ public abstract class GameController : MonoBehaviour
         return ray.GetPoint(onGround && (!onUpright || ground < upright) ? ground : upright);
     }
 
-    //+ the ball's path from the ball to the last point: bent sideways through the swipe's widest point, lifted as gravity would at that speed
+    // the ball's path from the ball to the last point: bent sideways through the swipe's widest point, lifted as gravity would at that speed
     public List<Vector3> CreateShotPoints(List<Vector3> points, float speed)
     {
         Vector3 start = ball.position;
@@ -192,17 +185,14 @@ public abstract class GameController : MonoBehaviour
         return ret;
     }
 
-    //+
     public virtual void EndTouch(float time)
     {
         touchPoints.Clear();
     }
 
-    //+
     public virtual void StartShooting()
     {
     }
 
-    //+
     public abstract void ResetStates();
 }

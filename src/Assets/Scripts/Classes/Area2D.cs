@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class Area2D
 {
-    //~
     public Vector2[] points;
     public int id;
     public int level;

@@ -3,27 +3,24 @@ using System.Collections.Generic;
 
 public class BallController : BaseObject
 {
-    //~
     public AudioClip clipShot;
     public float radius = 0.11f;
 
-    //~
     [HideInInspector]
     public Rigidbody mRigidbody;
     [HideInInspector]
     public Transform skin;
 
-    //+ a wall player has touched the ball in this shot
+    // a wall player has touched the ball in this shot
     [HideInInspector]
     public bool playerCollision;
 
-    //+
     AudioSource _audio;
     List<Vector3> _shotPoints;
     float _shotSpeed, _shotTime, _travel;
     Vector3 _velocity;
 
-    //+ the match ball: a copy of the prefab (a Rigidbody, an AudioSource, the "skin" child with its Renderer)
+    // the match ball: a copy of the prefab (a Rigidbody, an AudioSource, the "skin" child with its Renderer)
     public static BallController Create(GameObject obj, int skinId)
     {
         BallController ball = (Instantiate(obj) as GameObject).GetComponent<BallController>();
@@ -32,13 +29,11 @@ public class BallController : BaseObject
         return ball;
     }
 
-    //+
     void Awake()
     {
         Initialize();
     }
 
-    //+
     public override void Initialize()
     {
         base.Initialize();
@@ -50,19 +45,17 @@ public class BallController : BaseObject
             _audio = gameObject.AddComponent<AudioSource>();
     }
 
-    //+
     public float speed
     {
         get { return mRigidbody.isKinematic ? 0 : mRigidbody.velocity.magnitude; }
     }
 
-    //+
     public Vector3 direction
     {
         get { return mRigidbody.velocity.normalized; }
     }
 
-    //+ at rest on the ground
+    // at rest on the ground
     public void ResetState(Vector2 pos)
     {
         _shotPoints = null;
@@ -72,7 +65,7 @@ public class BallController : BaseObject
         position = Geom.V3(pos, radius);
     }
 
-    //+ the ball flies along the points at the speed, then goes on under physics
+    // the ball flies along the points at the speed, then goes on under physics
     public void Shot(List<Vector3> points, float speed)
     {
         _shotPoints = points;
@@ -87,14 +80,13 @@ public class BallController : BaseObject
         UpdateSkinDirection();
     }
 
-    //+
     void Update()
     {
         if (_shotPoints != null && Time.time > _shotTime)
             FlightLoop();
     }
 
-    //+ each frame the velocity that brings the ball to its next place on the path; a touch (a caught ball or a changed velocity) ends the path
+    // each frame the velocity that brings the ball to its next place on the path; a touch (a caught ball or a changed velocity) ends the path
     void FlightLoop()
     {
         if (!mRigidbody.isKinematic && mRigidbody.velocity == _velocity)
@@ -122,20 +114,18 @@ public class BallController : BaseObject
         mRigidbody.useGravity = true;
     }
 
-    //+
     public void SetSkinTexture(int id)
     {
         skin.GetComponent<Renderer>().material.mainTexture = DataFile.LoadResTexture("textures/ball_" + id);
     }
 
-    //+ the skin turns to the way the ball goes
+    // the skin turns to the way the ball goes
     public void UpdateSkinDirection()
     {
         if (direction != Vector3.zero)
             skin.rotation = Quaternion.LookRotation(direction);
     }
 
-    //+
     public void PlaySound(AudioClip clip, bool loop = false)
     {
         _audio.clip = clip;

@@ -2,56 +2,49 @@ using UnityEngine;
 
 public class BasePlayerController : MotionController
 {
-    //+ how far from a bone's line the body reaches
+    // how far from a bone's line the body reaches
     const float BoneRadius = 0.12f;
 
-    //~
     [HideInInspector]
     public Animator mAnimator;
 
-    //~ bones of the model
+    // bones of the model
     [HideInInspector]
     public Transform head, lhand, rhand, lfoot, rfoot;
 
-    //+
     [HideInInspector]
     public Team team;
     [HideInInspector]
     public Player player;
 
-    //+
     [HideInInspector]
     public int saved, goal, shot;
 
-    //+ the player's own directions on the ground
+    // the player's own directions on the ground
     [HideInInspector]
     public Vector2 forward, back, left, right;
 
-    //+ zero: no target
+    // zero: no target
     protected Vector3 _lookTarget;
 
-    //+ where a hand holds the ball, in the hand's space
+    // where a hand holds the ball, in the hand's space
     protected Vector3 _handHoldPoint;
 
-    //+
     public bool isGkPlayer
     {
         get { return this is GkController; }
     }
 
-    //+
     public BallController ball
     {
         get { return GameController.current.ball; }
     }
 
-    //+
     public CameraController cam
     {
         get { return CameraController.current; }
     }
 
-    //+
     public override void Initialize()
     {
         base.Initialize();
@@ -63,7 +56,7 @@ public class BasePlayerController : MotionController
         rfoot = Trans.GetChild(this, "Bip01 R Foot");
     }
 
-    //+ the animator, the team's active shirt and the player's colours on the model's materials
+    // the animator, the team's active shirt and the player's colours on the model's materials
     public void Setup(Team team, Player player, RuntimeAnimatorController controller)
     {
         this.team = team;
@@ -86,13 +79,11 @@ public class BasePlayerController : MotionController
             }
     }
 
-    //+
     public void PlayAnim(string anim, int layer = -1)
     {
         mAnimator.Play(anim, layer);
     }
 
-    //+
     public bool IsCurrentAnim(params string[] anims)
     {
         AnimatorStateInfo info = mAnimator.GetCurrentAnimatorStateInfo(0);
@@ -104,13 +95,12 @@ public class BasePlayerController : MotionController
         return false;
     }
 
-    //+
     public void SetLookTarget(Vector3 target)
     {
         _lookTarget = target;
     }
 
-    //+ the head turns towards the look target when it is in front, else back to the body's way
+    // the head turns towards the look target when it is in front, else back to the body's way
     public void HeadLookLoop()
     {
         Vector3 dir = _lookTarget - head.position;
@@ -122,7 +112,7 @@ public class BasePlayerController : MotionController
         head.rotation = Quaternion.Lerp(head.rotation, rot, Time.deltaTime * 5);
     }
 
-    //+ the bone whose line from the hips the ball touches within half a frame of now, or null
+    // the bone whose line from the hips the ball touches within half a frame of now, or null
     //  (each place on the ball's path meets the body as it stands at the nearest frame; the goal zone is checked
     //  in Update, before this, so a ball that will be over the line next frame is met now)
     public Transform GetTouchedBone(Transform obj)
@@ -149,7 +139,6 @@ public class BasePlayerController : MotionController
         return touched;
     }
 
-    //+
     static float DistanceToSegment(Vector3 point, Vector3 a, Vector3 b)
     {
         Vector3 ab = b - a;

@@ -2,51 +2,43 @@ using UnityEngine;
 
 public class CameraController : BaseObject
 {
-    //+
     public static CameraController current;
 
-    //~ the camera's places: children "point (1)", "point (2)" ...
+    // the camera's places: children "point (1)", "point (2)" ...
     public Transform points;
 
-    //~
     [HideInInspector]
     public Camera mCamera;
 
-    //+
     int _point;
     bool _moving;
     float _speed;
     Vector3 _target;
     Vector3 _lookTarget;
 
-    //+
     void Awake()
     {
         current = this;
         Initialize();
     }
 
-    //+
     public override void Initialize()
     {
         base.Initialize();
         mCamera = GetComponent<Camera>();
     }
 
-    //+
     public float height
     {
         get { return position.y; }
         set { position = new Vector3(position.x, value, position.z); }
     }
 
-    //+
     public void SetFOV(float fov)
     {
         mCamera.fieldOfView = fov;
     }
 
-    //+
     public void SetLookTarget(Vector3 target)
     {
         _lookTarget = target;
@@ -57,7 +49,7 @@ public class CameraController : BaseObject
         SetLookTarget(Geom.V3(target));
     }
 
-    //+ the camera stands at the point
+    // the camera stands at the point
     public void SetPoint(int point)
     {
         _point = point;
@@ -65,14 +57,13 @@ public class CameraController : BaseObject
         position = GetPoint(point);
     }
 
-    //+
     public void MoveNextPoint()
     {
         _point++;
         StartMoving(GetPoint(_point), 2);
     }
 
-    //+ from one point to another
+    // from one point to another
     public void StartMoving(int point1, int point2, float speed)
     {
         SetPoint(point1);
@@ -93,13 +84,11 @@ public class CameraController : BaseObject
         _moving = true;
     }
 
-    //+
     Vector3 GetPoint(int point)
     {
         return points.FindChild("point (" + point + ")").position;
     }
 
-    //+
     void LateUpdate()
     {
         if (_moving)

@@ -4,13 +4,10 @@ using Bitverse.Unity.Gui;
 
 public class GridController : MonoBehaviour
 {
-    //+
     private DataTable _table;
 
-    //+
     private List<GridRow> _rows;
     
-    //~
     public GridAnim anim;
 
     public GridAnimSpeed animSpeed;
@@ -19,7 +16,6 @@ public class GridController : MonoBehaviour
 
     public Color rowEnterColor;
 
-    //~
     private BitGroup _control;
     private BitGroup _headerControl; 
     private BitLabel _columnText;
@@ -27,75 +23,62 @@ public class GridController : MonoBehaviour
     private BitGroup _rowsGroup;
     private BitSprite _loadingAnim;
     
-    //+
     public DataBindingEventHandler DataBinding;
     public NewRowAddedEventHandler NewRowAdded;
     public MouseClickEventHandler RowMouseClick;
     public RowIndexChangedEventHandler RowIndexChanged;
     public RowCompareEvent RowCompare;
 
-    //+
     public object data;
 
-    //+
     public BitControl control
     {
         get { return _control; }
     }
 
-    //+
     public DataTable table
     {
         get { return _table; }
     }
 
-    //+
     public List<GridRow> rows
     {
         get { return _rows; }
     }
 
-    //+
     public BitGroup container
     {
         get{ return _rowsGroup; }
     }
 
-    //+
     public float rowWidth
     {
         get{ return rowTemplate.Size.Width; }
     }
 
-    //+
     public float rowHeight
     {
         get{ return rowTemplate.Size.Height; }
     }
 
-    //+
     public string columnText
     {
         get { return _columnText.Text; }
         set { _columnText.Text = value; }
     }
 
-    //+
     public bool loadingAnim
     {
         get { return _loadingAnim.Visible; }
         set { _loadingAnim.Visible = value; }
     }
 
-    //+
     public int rowMargin;
 
-    //+
     public bool disableAutoResize;
 
     public BitGroup rowTemplate;
 
-    //+
     void Awake ()
     {
         _rows = new List<GridRow>();
@@ -115,18 +98,15 @@ public class GridController : MonoBehaviour
         loadingAnim = false;
     }
 
-    //+
     void Start ()
     {
 	}
 
-    //+
     public void SetTitleColor(Color c)
     {
         _columnText.SetColor(c);
     }
 
-    //+
     public void BindTable(DataTable Table)
     {
         _table = Table;
@@ -151,7 +131,6 @@ public class GridController : MonoBehaviour
             DataBinding(this);
     }
 
-    //+
     public void AddNewRow(Dictionary<string, object> data)
     {
         GridRow newRow = new GridRow();
@@ -310,7 +289,6 @@ public class GridController : MonoBehaviour
     {
         float clientWidth = _scrollControl.Size.Width;
         float clientHeight = _rows.Count * (rowHeight + rowMargin);
-        //+
         if (disableAutoResize)
         {
             _rowsGroup.Size = new Size(clientWidth, clientHeight);

@@ -3,21 +3,16 @@ using System.Collections.Generic;
 
 public class PlayerController : BasePlayerController
 {
-    //+
     public static PlayerController current;
 
-    //+
     public bool isWallPlayer;
 
-    //~
     [HideInInspector]
     public Vector2 playerLPoint;
 
-    //~
     [HideInInspector]
     public Vector2 playerRPoint;
 
-    //~
     public static void SetCurrent(PlayerController controller)
     {
         if (current != null)
@@ -30,19 +25,15 @@ public class PlayerController : BasePlayerController
         current.mAnimator.enabled = true;
     }
 
-    //+
     float _animDuration;
 
-    //+
     bool _isReady = false;
 
-    //+
     void Awake()
     {
         Initialize();
     }
 
-    //+
     void Start()
     {
         SetupMotor(6f, 10f, 12f);
@@ -52,7 +43,6 @@ public class PlayerController : BasePlayerController
         right = Vector2.down;
     }
 
-    //+
     public void ResetState(Vector2 startPosition)
     {
         _isReady = false;
@@ -80,21 +70,18 @@ public class PlayerController : BasePlayerController
         LookAt(ball.position2d);
     }
 
-    //+
     public void SadnessAnim()
     {
         UpdateAnimDuration();
         mAnimator.SetBool("uzuntu " + Geom.Randomize(1, 3), true);
     }
 
-    //+
     public void EnjoyAnim()
     {
         UpdateAnimDuration();
         mAnimator.SetBool("sevinme", true);
     }
 
-    //+
     public void WallAnim()
     {
         UpdateAnimDuration();
@@ -102,20 +89,17 @@ public class PlayerController : BasePlayerController
         PlayAnim("wall_start");
     }
 
-    //+
     public void JumpAnim()
     {
         UpdateAnimDuration();
         PlayAnim("jump_" + Geom.Randomize(1, 3));
     }
 
-    //+
     void UpdateAnimDuration()
     {
         _animDuration = Geom.Randomize(1, 5) * 0.15f;
     }
 
-    //+
     void LateUpdate()
     {
         if (!isWallPlayer && current != this)
@@ -133,7 +117,6 @@ public class PlayerController : BasePlayerController
         HeadLookLoop();
     }
 
-    //+
     void AnimLoop()
     {
         if (isWallPlayer)
@@ -183,7 +166,6 @@ public class PlayerController : BasePlayerController
     Vector3 _shotTarget;
     float _shotSpeed;
     List<Vector3> _shotPoints;
-    //+
     public void Run(List<Vector3> shotPoints, float shotSpeed)
     {
         _isReady = true;
@@ -221,7 +203,6 @@ public class PlayerController : BasePlayerController
         LookAt(lookTarget);
     }
 
-    //+
     void ShotLoop()
     {
         if ((IsCurrentAnim("run_shot_1_L", "run_shot_2_L") && ball.Distance(Geom.V2(lfoot.position)) < 0.75f) ||
@@ -234,7 +215,6 @@ public class PlayerController : BasePlayerController
         }
     }
 
-    //+
     float _collisionTime;
     void CollisionLoop()
     {
@@ -250,7 +230,6 @@ public class PlayerController : BasePlayerController
         }
     }
 
-    //+
     void OnTouchBall(Transform obj)
     {
         if (obj.name.IndexOf("UpperArm") > -1 || obj.name.IndexOf("Forearm") > -1 || obj.name.IndexOf("Hand") > -1) return;

@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class Points : MonoBehaviour
 {
-    //+
     public static Vector2 goalCenter;
     public static Vector2 goalLeft;
     public static Vector2 goalRight;

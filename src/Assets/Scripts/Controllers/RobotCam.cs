@@ -2,28 +2,23 @@ using UnityEngine;
 
 public class RobotCam : BaseObject
 {
-    //+
     public static RobotCam current;
 
-    //~
     public Transform eye;
     public Transform eyeTarget;
 
-    //+
     void Awake()
 	{
         Initialize();
         current = this;
 	}
 
-    //+
     public void ResetState()
     {
         Play("start", 1);
         eye.LookAt(Geom.V3(Points.penaltyPoint));
     }
 
-    //+
     Vector3 _lastBallPos;
 	void Update()
     {
@@ -35,7 +30,6 @@ public class RobotCam : BaseObject
         eye.rotation = Quaternion.Lerp(eye.rotation, Quaternion.LookRotation((_lastBallPos - eye.position).normalized), Time.deltaTime * 3);
     }
 
-    //+
     public void Play(string anim, float speed = 1)
     {
         mAnimation.Play(anim);
@@ -48,7 +42,6 @@ public class RobotCam : BaseObject
         mAnimation[anim].speed = speed;
     }
 
-    //+
     public bool IsPlaying()
     {
         return mAnimation.isPlaying;

@@ -3,26 +3,21 @@ using UnityEngine.SceneManagement;
 
 public class StadiumController : MonoBehaviour
 {
-    //+
     public static StadiumController current;
 
-    //+
     void Awake()
     {
         current = this;
     }
 
-    //~
     public Terrain terrain;
     public Renderer[] goalNets;
 
-    //+
     void Start()
     {
         SceneManager.LoadScene(Game.scene, LoadSceneMode.Additive);
     }
 
-    //+
     public void SetGrassTexture(int skinId1, int skinId2)
     {
         SplatPrototype[] terrains = terrain.terrainData.splatPrototypes;
@@ -33,7 +28,6 @@ public class StadiumController : MonoBehaviour
         terrain.Flush();
     }
 
-    //+
     public void SetGoalNetTexture(int skinId)
     {
         goalNets[0].material.mainTexture = DataFile.LoadResTexture("textures/net_1_" + skinId);
@@ -41,7 +35,6 @@ public class StadiumController : MonoBehaviour
         goalNets[2].material.mainTexture = DataFile.LoadResTexture("textures/net_1_" + skinId);
     }
 
-    //+
     public void SetAdvPanelTexture(int panelId, string textureFile)
     {
         transform.Find("panel0" + panelId).GetComponent<Renderer>().material.mainTexture = DataFile.LoadResTexture("textures/" + textureFile);

@@ -19,25 +19,21 @@ public class BaseGUIMenu : MonoBehaviour
 
     public AudioClip clip;
 
-    //+
     public bool isFirstShow
     {
         get { return _isFirstShow; }
     }
 
-    //+
     public BitControl control
     {
         get { return _control; }
     }
 
-    //+
     public BitWindow window
     {
         get { return _control as BitWindow; }
     }
     
-    //+
     void Awake()
     {
         _control = GetComponent<BitControl>();
@@ -46,7 +42,6 @@ public class BaseGUIMenu : MonoBehaviour
         OnAwake();
     }
 
-    //+
     void Start()
     {
         OnStart();
@@ -102,19 +97,15 @@ public class BaseGUIMenu : MonoBehaviour
         control.MouseEnter += e;
     }
 
-    //+
     protected virtual void OnAwake()
     { }
 
-    //+
     protected virtual void OnStart()
     { }
 
-    //+
     protected virtual void OnShow()
     { }
 
-    //+
     protected virtual void OnClose()
     { }
 
