@@ -38,7 +38,7 @@ public class GameController2 : GameController
         //Dummy Gk
         Team team = new Team(DataManager.CreateTeam(1));
         Player player = DataManager.CreatePlayers(1).Find(x => x.data.mevki == MainPos.G);
-        team.gkPlayer = (Instantiate(playerObj) as GameObject).AddComponent<GkController>();
+        team.gkPlayer = Instantiate(playerObj).AddComponent<GkController>();
         team.gkPlayer.Setup(team, player, gkAC);
         GkController.SetCurrent(team.gkPlayer);
 
@@ -106,7 +106,7 @@ public class GameController2 : GameController
             Destroy(_barrageObj);
 
         int val = Geom.Randomize(0, barrageObjs.Length);
-        _barrageObj = Instantiate(barrageObjs[val]) as GameObject;        
+        _barrageObj = Instantiate(barrageObjs[val]);        
     }
 
     private void PrepareBallPosition()

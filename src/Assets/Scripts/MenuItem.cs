@@ -18,7 +18,7 @@ public class MenuItem : MonoBehaviour
 				float x = (_btn.Parent.Size.Width / this.buttons.Length) / 2f;
 				float x2 = x;
 				for (int i=0; i<this.buttons.Length; i++) {
-						BitControl btn = (GameObject.Instantiate (_btn.gameObject) as GameObject).GetComponent<BitControl> ();
+						BitControl btn = GameObject.Instantiate (_btn.gameObject).GetComponent<BitControl> ();
 						btn.ID = System.Guid.NewGuid ();
 						btn.Data = i;
 						btn.name = "btn" + i;

@@ -227,8 +227,8 @@ public class Menu_Turnuva : BaseGUIMenu
 
     void CreateGroups(Phase oldPhase, Phase nextPhase)
     {
-        List<object> list1 = new List<object>();
-        List<object> list2 = new List<object>();
+        List<DataTeam> list1 = new List<DataTeam>();
+        List<DataTeam> list2 = new List<DataTeam>();
 
         List<GroupManager> groups = League.GetGroups(oldPhase);
 
@@ -269,13 +269,13 @@ public class Menu_Turnuva : BaseGUIMenu
         while (list1.Count>0 && list2.Count>0)
         {
             List<DataTeam> teams = new List<DataTeam>();
-            DataTeam team1 = Geom.SelectRandomObject(list1) as DataTeam;
-            DataTeam team2 = Geom.SelectRandomObject(list2) as DataTeam;
+            DataTeam team1 = Geom.SelectRandomObject(list1);
+            DataTeam team2 = Geom.SelectRandomObject(list2);
             if (oldPhase == Phase.groups && League.GetGroup(Phase.groups, team1) == League.GetGroup(Phase.groups, team2))
             {
                 while (list2.Count > 1)
                 {
-                    DataTeam newTeam = Geom.SelectRandomObject(list2) as DataTeam;
+                    DataTeam newTeam = Geom.SelectRandomObject(list2);
                     if (League.GetGroup(Phase.groups, team1) != League.GetGroup(Phase.groups, newTeam))
                     {
                         team2 = newTeam;

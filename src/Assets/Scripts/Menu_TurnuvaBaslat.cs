@@ -117,7 +117,7 @@ public class Menu_TurnuvaBaslat : BaseGUIMenu
 
     DataTeam SelectRandomTeam(int level, List<DataTeam> sourceList, List<DataTeam> globalList, List<DataTeam> localList)
     {
-        List<object> temp = new List<object>();
+        List<DataTeam> temp = new List<DataTeam>();
         foreach (DataTeam team in sourceList)
         {
             if (team.torba == level)
@@ -128,8 +128,8 @@ public class Menu_TurnuvaBaslat : BaseGUIMenu
         }
         while (true)
         {
-            DataTeam team = Geom.SelectRandomObject(temp) as DataTeam;
-            if (temp.Count < 3 || temp.TrueForAll(x => localList.Exists(y => y.ulke == (x as DataTeam).ulke)))
+            DataTeam team = Geom.SelectRandomObject(temp);
+            if (temp.Count < 3 || temp.TrueForAll(x => localList.Exists(y => y.ulke == x.ulke)))
             {
                 return team;
             }

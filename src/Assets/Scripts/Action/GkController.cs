@@ -44,7 +44,7 @@ public class GkController : BasePlayerController
 
 	void Start() 
 	{
-		if((int)player.data.mevki == (int)MainPos.G)
+		if(player.data.mevki == MainPos.G)
 			SetupMotor(7f, 15f, 10f);
 		else
 			SetupMotor(5.5f, 15f, 10f);
@@ -96,7 +96,7 @@ public class GkController : BasePlayerController
 
 		if(_isReady && _action != GkAction.attack)
 		{
-			if((int)Game.mode == (int)GameMode.penalty
+			if(Game.mode == GameMode.penalty
 				&& GameController.current.shooter == Shooter.pc)
 			{
 				if(_selArea == null && Area.goalMiddle.In(_shotTarget)
@@ -257,9 +257,9 @@ public class GkController : BasePlayerController
 		_shotTarget2d = Geom.V2(_shotTarget);
 		_reverseJump = false;
 
-		if((int)Game.mode == (int)GameMode.penalty && GameController.current.shooter == Shooter.human)
+		if(Game.mode == GameMode.penalty && GameController.current.shooter == Shooter.human)
 		{
-			if((int)Settings.current.gameLevel == (int)GameLevel.easy)
+			if(Settings.current.gameLevel == GameLevel.easy)
 			{
 				_reverseJump = Geom.Randomize(0, 100) < 40;
 			}
@@ -269,7 +269,7 @@ public class GkController : BasePlayerController
 			}
 		}
 
-		if((int)Game.mode == (int)GameMode.penalty)
+		if(Game.mode == GameMode.penalty)
 			Invoke("ReadyAnim", 0.6f);
 	}
 

@@ -39,12 +39,12 @@ public class Team
     public List<PlayerController> SelectRandomPlayers(int count, PlayerController exceptPlayer = null)
     {
         List<PlayerController> ret = new List<PlayerController>();
-        List<object> list = new List<object>(players.ToArray());
+        List<PlayerController> list = new List<PlayerController>(players);
         if (list.Contains(exceptPlayer)) list.Remove(exceptPlayer);
         for (int i = 0; i < count; i++)
         {
-            object o = Geom.SelectRandomObject(list);
-            ret.Add(o as PlayerController);
+            PlayerController o = Geom.SelectRandomObject(list);
+            ret.Add(o);
             list.Remove(o);
         }
         return ret;

@@ -23,7 +23,7 @@ public class BallController : BaseObject
     // the match ball: a copy of the prefab (a Rigidbody, an AudioSource, the "skin" child with its Renderer)
     public static BallController Create(GameObject obj, int skinId)
     {
-        BallController ball = (Instantiate(obj) as GameObject).GetComponent<BallController>();
+        BallController ball = Instantiate(obj).GetComponent<BallController>();
         ball.SetSkinTexture(skinId);
         GameController.current.ball = ball;
         return ball;

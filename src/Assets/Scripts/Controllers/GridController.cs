@@ -134,7 +134,7 @@ public class GridController : MonoBehaviour
     public void AddNewRow(Dictionary<string, object> data)
     {
         GridRow newRow = new GridRow();
-        GameObject newObj = GameObject.Instantiate(rowTemplate.gameObject) as GameObject;
+        GameObject newObj = GameObject.Instantiate(rowTemplate.gameObject);
         newRow.grid = this;
         newRow.items = new Dictionary<string, object>();
         newRow.control = newObj.GetComponent<BitGroup>();

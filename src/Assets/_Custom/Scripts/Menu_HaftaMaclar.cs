@@ -51,12 +51,12 @@ public class Menu_HaftaMaclar : BaseGUIMenu {
         if (row.items["t1_id"].ToString() == my_id)
         {
             row["ad1"].Text += " *";
-            (row.control as BitControl).SetColor(Color.yellow);
+            row.control.SetColor(Color.yellow);
         }
         else if (row.items["t2_id"].ToString() == my_id)
         {
                 row["ad2"].Text += " *";
-                (row.control as BitControl).SetColor(Color.yellow);
+                row.control.SetColor(Color.yellow);
         }
     }
  

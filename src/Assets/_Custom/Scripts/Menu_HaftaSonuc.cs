@@ -57,12 +57,12 @@ public class Menu_HaftaSonuc : BaseGUIMenu {
         if (row.items["t1_id"].ToString() == my_id)
         {
             row["ad1"].Text += " *";
-            (row.control as BitControl).SetColor(Color.yellow);
+            row.control.SetColor(Color.yellow);
         }
         else if (row.items["t2_id"].ToString() == my_id)
         {
                 row["ad2"].Text += " *";
-                (row.control as BitControl).SetColor(Color.yellow);
+                row.control.SetColor(Color.yellow);
         }
     }
  

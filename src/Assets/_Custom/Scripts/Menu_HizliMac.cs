@@ -165,7 +165,7 @@ public class Menu_HizliMac : BaseGUIMenu {
         if (_selRow1 != null && _selRow1.items["id"].ToString() == row.items["id"].ToString())
         {
             _selRow1 = row;
-            (row.control as BitControl).SetColor(Trans.MakeColor(255,175,0,255));
+            row.control.SetColor(Trans.MakeColor(255,175,0,255));
         }
     }
 
@@ -174,7 +174,7 @@ public class Menu_HizliMac : BaseGUIMenu {
         if (_selRow2 != null && _selRow2.items["id"].ToString() == row.items["id"].ToString())
         {
             _selRow2 = row;
-            (row.control as BitControl).SetColor(Trans.MakeColor(0,175,255,255));
+            row.control.SetColor(Trans.MakeColor(0,175,255,255));
         }
     }
 
@@ -182,20 +182,20 @@ public class Menu_HizliMac : BaseGUIMenu {
     {
         GridRow row = sender as GridRow;
         if (_selRow1 != null)
-            (_selRow1.control as BitControl).SetColor(Color.black);
+            _selRow1.control.SetColor(Color.black);
         
         _selRow1 = row;
-        (row.control as BitControl).SetColor(Trans.MakeColor(255,175,0,255));
+        row.control.SetColor(Trans.MakeColor(255,175,0,255));
     }
 
     void Row_MouseClick2(object sender, MouseEventArgs e)
     {
         GridRow row = sender as GridRow;
         if (_selRow2 != null)
-            (_selRow2.control as BitControl).SetColor(Color.black);
+            _selRow2.control.SetColor(Color.black);
 
         _selRow2 = row;
-        (row.control as BitControl).SetColor(Trans.MakeColor(0,175,255,255));
+        row.control.SetColor(Trans.MakeColor(0,175,255,255));
     }
 
 }

@@ -83,18 +83,18 @@ public class Menu_LigBaslat : BaseGUIMenu
 
     void NewRowAdded(object sender, GridRow row)
     {
-        (row.control as BitControl).playSound = true;
+        row.control.playSound = true;
     }
 
     void Row_MouseClick(object sender, MouseEventArgs e)
     {
         GridRow row = sender as GridRow;
         if (_selRow != null)
-            (_selRow.control as BitControl).SetColor(Color.black);
+            _selRow.control.SetColor(Color.black);
 
 
         _selRow = row;
-        (row.control as BitControl).SetColor(Color.red);
+        row.control.SetColor(Color.red);
     }
 
     public override void OnBackClick()

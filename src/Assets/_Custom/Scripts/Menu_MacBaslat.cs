@@ -66,13 +66,13 @@ public class Menu_MacBaslat : BaseGUIMenu
 
     void CreateModelPlayer(DataTeam team)
     {
-        List<Player> players = new List<Player>();
+        List<Player> players;
         if (team == User.team)
             players = User.GetAcePlayers();
         else
             players = Rival.GetAcePlayers();
 
-        GameObject obj = (GameObject)(GameObject.Instantiate(playerObj));
+        GameObject obj = GameObject.Instantiate(playerObj);
         BasePlayerController player = obj.AddComponent<BasePlayerController>();
 
         player.Initialize();
