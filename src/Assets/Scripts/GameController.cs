@@ -70,7 +70,7 @@ public abstract class GameController : MonoBehaviour
     }
 
     // the shooter's swipe with the mouse
-    public void LoopPc1()
+    public void LoopPcShot()
     {
         if (ShowTutorial())
             return;
@@ -79,7 +79,7 @@ public abstract class GameController : MonoBehaviour
     }
 
     // the shooter's swipe with a finger
-    public void LoopMobile1()
+    public void LoopMobileShot()
     {
         if (ShowTutorial() || Input.touchCount == 0)
             return;
@@ -89,7 +89,7 @@ public abstract class GameController : MonoBehaviour
     }
 
     // the keeper's keys when the computer shoots, as the glove buttons
-    public void LoopPc2()
+    public void LoopPcKeeper()
     {
         if (!Menu_Oyun.current.btn_jumpLeft.Visible)
             return;

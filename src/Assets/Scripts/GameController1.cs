@@ -62,14 +62,14 @@ public class GameController1 : GameController
         if (Game.isMobile)
         {
             if (shooter == Shooter.human)
-                LoopMobile1();
+                LoopMobileShot();
         }
         else
         {
             if (shooter == Shooter.human)
-                LoopPc1();
+                LoopPcShot();
             else
-                LoopPc2();
+                LoopPcKeeper();
 
             if (Input.GetKeyUp(KeyCode.R))
                 ResetStates();

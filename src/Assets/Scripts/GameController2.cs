@@ -64,14 +64,14 @@ public class GameController2 : GameController
         if (Game.isMobile)
         {            
             if (shooter == Shooter.human)
-                LoopMobile1();
+                LoopMobileShot();
         }
         else
         {            
             if (shooter == Shooter.human)
-                LoopPc1();
+                LoopPcShot();
             else
-                LoopPc2();
+                LoopPcKeeper();
         }
     }
 

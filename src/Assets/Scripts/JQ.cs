@@ -54,9 +54,9 @@ public class JQ : MonoBehaviour
 				for (int i=0; i<_objects.Count; i++) {
 						JQObject item = _objects [i];
 						if (item is JQControl) {
-								JQControl aa = item as JQControl;
-								if (aa.control == control && aa.operation == operation)
-										aa.isCancel = true;
+								JQControl action = item as JQControl;
+								if (action.control == control && action.operation == operation)
+										action.isCancel = true;
 						}
 				}
 		}

@@ -17,11 +17,11 @@ public class Menu_Ayarlar : BaseGUIMenu
 		{
 				current = this;
 	
-				this.btn_n1.MouseClick += btn_1_click;
-				this.btn_b1.MouseClick += btn_1_click;
+				this.btn_n1.MouseClick += btn_level_click;
+				this.btn_b1.MouseClick += btn_level_click;
 
-				this.btn_n2.MouseClick += btn_2_click;
-				this.btn_b2.MouseClick += btn_2_click;
+				this.btn_n2.MouseClick += btn_graphic_click;
+				this.btn_b2.MouseClick += btn_graphic_click;
 		}
 
 
@@ -59,7 +59,7 @@ public class Menu_Ayarlar : BaseGUIMenu
 
 
 
-		private void btn_1_click (object sender, MouseEventArgs e)
+		private void btn_level_click (object sender, MouseEventArgs e)
 		{
 				if (Settings.current.gameLevel == GameLevel.hard) {
 						this.set1_value.Image = this.img_easy;
@@ -70,7 +70,7 @@ public class Menu_Ayarlar : BaseGUIMenu
 				}
 		}
 
-		private void btn_2_click (object sender, MouseEventArgs e)
+		private void btn_graphic_click (object sender, MouseEventArgs e)
 		{
 				if (Settings.current.graphicLevel == GraphicLevel.low) {
 						QualitySettings.masterTextureLimit = 0;

@@ -16,8 +16,8 @@ public class Menu_OyunModu : BaseGUIMenu
     
     protected override void OnStart()
     {
-        AddClick(btn_1, Btn1_Click);
-        AddClick(btn_2, Btn2_Click);
+        AddClick(btn_1, Penalty_Click);
+        AddClick(btn_2, FreeKick_Click);
     }
 
     protected override void OnShow()
@@ -25,7 +25,7 @@ public class Menu_OyunModu : BaseGUIMenu
         GetControl("buttons").Fade(0, 1, 0.5f);
     }
 
-    void Btn1_Click(object sender, MouseEventArgs e)
+    void Penalty_Click(object sender, MouseEventArgs e)
     {
         Game.mode = GameMode.penalty;
 		Close();
@@ -33,7 +33,7 @@ public class Menu_OyunModu : BaseGUIMenu
         ScenePass.Show(Menu_Oyun.current.StartGame);
     }
     
-    void Btn2_Click(object sender, MouseEventArgs e)
+    void FreeKick_Click(object sender, MouseEventArgs e)
     {
         Game.mode = GameMode.freeKick;
 		Close();

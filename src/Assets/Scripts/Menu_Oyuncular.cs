@@ -29,7 +29,7 @@ public class Menu_Oyuncular : BaseGUIMenu
 
 		grid1.NewRowAdded = NewRowAdded;
 		grid2.NewRowAdded = NewRowAdded;
-		gridPlayers.NewRowAdded = NewRowAdded2;
+		gridPlayers.NewRowAdded = NewSquadRowAdded;
 
 		control.MouseMove += Control_MouseMove;
 
@@ -166,7 +166,7 @@ public class Menu_Oyuncular : BaseGUIMenu
         }
     }
 
-    void NewRowAdded2(object sender, GridRow row)
+    void NewSquadRowAdded(object sender, GridRow row)
     {
         string str = row.rowIndex.ToString();
 

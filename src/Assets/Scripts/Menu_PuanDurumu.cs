@@ -23,7 +23,7 @@ public class Menu_PuanDurumu : BaseGUIMenu
 
 	int _showGrid;
 	int _week;
-	int _week2;
+	int _teamWeek;
 
 	protected override void OnAwake()
     {
@@ -35,8 +35,8 @@ public class Menu_PuanDurumu : BaseGUIMenu
     {
 		grid_standing1.NewRowAdded = NewRowAdded;
 		grid_standing2.NewRowAdded = NewRowAdded;
-		grid_allFixture.NewRowAdded = NewRowAdded2;
-		grid_teamFixture.NewRowAdded = NewRowAdded3;
+		grid_allFixture.NewRowAdded = NewAllFixtureRowAdded;
+		grid_teamFixture.NewRowAdded = NewTeamFixtureRowAdded;
 
 		AddClick(btn_up, Standing_Click);
 		AddClick(btn_down, Standing_Click);
@@ -50,7 +50,7 @@ public class Menu_PuanDurumu : BaseGUIMenu
     {
 		DataMatchStats stats = League.group.GetTeamStats(User.team.id);
 		_week = League.group.week;
-		_week2 = 1;
+		_teamWeek = 1;
 		_showGrid = (stats.num < 11) ? 1 : 2;
 		Standing_Click(null, default(MouseEventArgs));
 		Btn_AllFixtureClick(null, default(MouseEventArgs));
@@ -128,7 +128,7 @@ public class Menu_PuanDurumu : BaseGUIMenu
         }
     }
 
-    void NewRowAdded2(object sender, GridRow row)
+    void NewAllFixtureRowAdded(object sender, GridRow row)
     {
         string userTid = User.team.id.ToString();
 
@@ -149,7 +149,7 @@ public class Menu_PuanDurumu : BaseGUIMenu
         }
     }
 
-    void NewRowAdded3(object sender, GridRow row)
+    void NewTeamFixtureRowAdded(object sender, GridRow row)
     {
         string userTid = User.team.id.ToString();
 
@@ -236,12 +236,12 @@ public class Menu_PuanDurumu : BaseGUIMenu
 		}
         else if (grid_teamFixture.control.Visible)
         {
-			_week2 -= 10;
-            if (_week2 < 1)
+			_teamWeek -= 10;
+            if (_teamWeek < 1)
             {
-				_week2 = 1;
+				_teamWeek = 1;
 			}
-			LoadTeamMatches(_week2);
+			LoadTeamMatches(_teamWeek);
 		}        
     }
 
@@ -258,12 +258,12 @@ public class Menu_PuanDurumu : BaseGUIMenu
 		}
         else if (grid_teamFixture.control.Visible)
         {
-			_week2 += 10;
-            if (_week2 > League.group.weekCount - 9)
+			_teamWeek += 10;
+            if (_teamWeek > League.group.weekCount - 9)
             {
-				_week2 = League.group.weekCount - 9;
+				_teamWeek = League.group.weekCount - 9;
 			}
-			LoadTeamMatches(_week2);
+			LoadTeamMatches(_teamWeek);
 		}
     }
 
@@ -282,6 +282,6 @@ public class Menu_PuanDurumu : BaseGUIMenu
 		btn_teamFixture.SetColor(Trans.MakeColor(133, 36, 144));
 		grid_allFixture.control.Visible = false;
 		grid_teamFixture.control.Visible = true;
-		LoadTeamMatches(_week2);
+		LoadTeamMatches(_teamWeek);
 	}
 }

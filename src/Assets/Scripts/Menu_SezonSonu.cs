@@ -81,10 +81,10 @@ public class Menu_SezonSonu : BaseGUIMenu
     void Do_ScaleStar(BitControl c)
     {
         JQ.Show(c);
-        JQ.Scale(c, 0.01f, 2.25f, 2, Do_ScaleStar2);        
+        JQ.Scale(c, 0.01f, 2.25f, 2, Do_ShrinkStar);        
     }
 
-    void Do_ScaleStar2(BitControl c)
+    void Do_ShrinkStar(BitControl c)
     {
         JQ.Scale(c, 1, 1.5f);
     }
@@ -93,10 +93,10 @@ public class Menu_SezonSonu : BaseGUIMenu
     {
         JQ.Rotate(c, 100, 50.0f);
         JQ.Fade(c, 0, 1.0f, 1.0f);
-        JQ.Scale(c, 0.1f, 1.75f, 1, Do_ScaleGlare2);
+        JQ.Scale(c, 0.1f, 1.75f, 1, Do_ShrinkGlare);
     }
 
-    void Do_ScaleGlare2(BitControl c)
+    void Do_ShrinkGlare(BitControl c)
     {
         if (!control.Visible) return;
 

@@ -190,10 +190,10 @@ public class Menu_Turnuva : BaseGUIMenu
     void CheckTournamentStatus()
     {
         GroupManager gm = League.GetGroup(League.phase, User.team);
-        int winner = gm.GetTeamStats(User.team.id).num;
+        int rank = gm.GetTeamStats(User.team.id).num;
         if (gm.isComplated)
         {
-            if ((gm.phase == Phase.groups && (winner<3 || winner==3 && gm.id<4 && League.GetGroups(Phase.groups).Count==6)) || winner<2)
+            if ((gm.phase == Phase.groups && (rank<3 || rank==3 && gm.id<4 && League.GetGroups(Phase.groups).Count==6)) || rank<2)
             {
                 if (League.org.kisa_ad == "CA16" && gm.phase == Phase.groups)
                 {

@@ -102,20 +102,20 @@ public class GkController : BasePlayerController
 				if(_selArea == null && Area.goalMiddle.In(_shotTarget)
 					|| _selArea != null && _selArea.In(_shotTarget))
 				{
-					Loop1();
+					SaveLoop();
 				}
 				else if(_selArea != null && !_selArea.In(_shotTarget))
 				{
-					Loop2();
+					ReverseJumpLoop();
 				}
 			}
 			else if(!_reverseJump)
 			{
-				Loop1();
+				SaveLoop();
 			}
 			else
 			{
-				Loop2();
+				ReverseJumpLoop();
 			}
 		}
 
@@ -283,7 +283,7 @@ public class GkController : BasePlayerController
 		float height = target.y;
 		Vector2 target2d = Geom.V2(target);
 		float dist = Distance(target2d);
-		int turnToRight = Geom.GetTurnDirection(lookDirection2d, (target2d - position2d).normalized);
+		int turnDirection = Geom.GetTurnDirection(lookDirection2d, (target2d - position2d).normalized);
 
 		if(dist < 0.5f)
 		{
@@ -347,7 +347,7 @@ public class GkController : BasePlayerController
 			}
 		}
 
-		if(turnToRight == Geom.left)
+		if(turnDirection == Geom.left)
 			anim = anim.Replace("@", "sol");
 		else
 			anim = anim.Replace("@", "sag");
@@ -371,7 +371,7 @@ public class GkController : BasePlayerController
 		float height = target.y;
 		float pad = 0;
 		Vector2 target2d = Geom.V2(target);
-		int turnToLeft = Geom.GetTurnDirection(lookDirection2d, (target2d - position2d).normalized) * -1;
+		int turnDirection = Geom.GetTurnDirection(lookDirection2d, (target2d - position2d).normalized) * -1;
 
 		if(Geom.Randomize(0, 10) < 4)
 		{
@@ -392,7 +392,7 @@ public class GkController : BasePlayerController
 				anim = "k_ziplama_@_3_2";
 		}
 
-		if(turnToLeft == Geom.left)
+		if(turnDirection == Geom.left)
 			anim = anim.Replace("@", "sol");
 		else
 			anim = anim.Replace("@", "sag");
@@ -418,7 +418,7 @@ public class GkController : BasePlayerController
 		return Vector3.zero;
 	}
 
-	void Loop1()
+	void SaveLoop()
 	{
 		if(GameController.current.state != ShotState.shooting)
 			return;
@@ -471,7 +471,7 @@ public class GkController : BasePlayerController
 		}
 	}
 
-	void Loop2()
+	void ReverseJumpLoop()
 	{
 		if(GameController.current.state != ShotState.shooting)
 			return;

@@ -36,12 +36,12 @@ public class Menu_Gruplar : BaseGUIMenu {
     {
         foreach (GridController grid in grid_weeks)
         {
-            grid.NewRowAdded = NewRowAdded2;
+            grid.NewRowAdded = NewMatchRowAdded;
         }
 
         foreach (GridController grid in grid_matches)
         {
-            grid.NewRowAdded = NewRowAdded2;
+            grid.NewRowAdded = NewMatchRowAdded;
             grid.RowMouseClick = GroupRow_Click;
             AddClick(grid.control, OpenGroup_Click);
         }
@@ -184,7 +184,7 @@ public class Menu_Gruplar : BaseGUIMenu {
         grid.control.FindControl("status").Color = color;
     }
 
-    void NewRowAdded2(object sender, GridRow row)
+    void NewMatchRowAdded(object sender, GridRow row)
     {
         string my_id = User.team.id.ToString();
 
