@@ -154,12 +154,12 @@ public static class Trans
 
 	public static Color MakeColor(int r, int g, int b, int a = 255)
 	{
-		int color = 255;
+		int max = 255;
 		
-		if(r > color) r = color; else if(r < 0) r = 0;
-		if(g > color) g = color; else if(g < 0) g = 0;
-		if(b > color) b = color; else if(b < 0) b = 0;
-		if(a > color) a = color; else if(a < 0) a = 0;
+		if(r > max) r = max; else if(r < 0) r = 0;
+		if(g > max) g = max; else if(g < 0) g = 0;
+		if(b > max) b = max; else if(b < 0) b = 0;
+		if(a > max) a = max; else if(a < 0) a = 0;
 
 		return new Color(r/255f, g/255f, b/255f, a/255f);
 	}

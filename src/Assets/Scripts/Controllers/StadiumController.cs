@@ -20,10 +20,10 @@ public class StadiumController : MonoBehaviour
 
     public void SetGrassTexture(int skinId1, int skinId2)
     {
-        SplatPrototype[] terrains = terrain.terrainData.splatPrototypes;
-        terrains[0].texture = DataFile.LoadResTexture("textures/grass_1_" + skinId1) as Texture2D;
-        terrains[1].texture = DataFile.LoadResTexture("textures/grass_2_" + skinId2) as Texture2D;
-        terrain.terrainData.splatPrototypes = terrains;
+        SplatPrototype[] prototypes = terrain.terrainData.splatPrototypes;
+        prototypes[0].texture = DataFile.LoadResTexture("textures/grass_1_" + skinId1) as Texture2D;
+        prototypes[1].texture = DataFile.LoadResTexture("textures/grass_2_" + skinId2) as Texture2D;
+        terrain.terrainData.splatPrototypes = prototypes;
         terrain.terrainData.RefreshPrototypes();
         terrain.Flush();
     }
